@@ -1,0 +1,113 @@
+using Jalrovik.CSharp.Common.Helpers;
+using System;
+using Jalrovik.CSharp.Common.Models;
+using Jalrovik.CSharp.Common.Services;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Threading;
+
+namespace Jalrovik.CSharp.Common.ViewModels
+{
+    public class GeneratePINViewModel : ObservableObject, IPageViewModel
+    {
+        private string generatedPIN;
+        private string cancelWPSSteps;
+        private WifiSetupToolMainWindowViewModel mainVM { get; set; }
+
+        public GeneratePINViewModel(WifiSetupToolMainWindowViewModel mainVM)
+        {
+            this.mainVM = mainVM;
+            generatedPIN = mainVM.GeneratedPIN;
+            mainVM.HideLoadingScreen();
+        }
+
+        public string Name
+        {
+            get { return "Automatic Configuration Dialog"; }
+        }
+        public void Reinitialize() { }
+
+        public ICommand FinishCommand
+        {
+            get
+            {
+                return new RelayCommand(o => CheckWPSStatus(o));
+            }
+        }
+
+        private ICommand prevPageCommand;
+        public ICommand PrevPageCommand
+        {
+            get
+            {
+                return prevPageCommand ?? (prevPageCommand = new RelayCommand(p =>
+                    {
+                        this.PrevPage();
+                    }));
+            }
+        }
+
+        public void PrevPage()
+        {
+            mainVM.GoBack();
+        }
+
+        private void CheckWPSStatus(object o)
+        {
+            mainVM.SetLoadingMessage(1);
+            mainVM.ShowLoadingScreen();
+            Thread registerThread = new Thread(() =>
+            {
+                bool isConnected;
+                isConnected = mainVM.CheckConnectionStatus();
+                if (isConnected)
+                {
+                    mainVM.HideLoadingScreen();
+                    mainVM.ChangeViewModel(new SetupCompleteInformationViewModel(mainVM));
+                }
+                else
+                {
+                    mainVM.HideLoadingScreen();
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    ((System.Windows.Window)o).Close();
+                }));
+                }
+
+                Dispatcher.Run();
+            });
+
+            registerThread.SetApartmentState(ApartmentState.STA);
+            registerThread.Start();
+        }
+
+
+        public string PIN
+        {
+            get
+            {
+                return this.generatedPIN;
+            }
+            set
+            {
+                this.generatedPIN = value;
+                OnPropertyChanged("PIN");
+            }
+        }
+
+        public string WPSCancelSteps
+        {
+            get
+            {
+                return this.cancelWPSSteps;
+            }
+            set
+            {
+                this.cancelWPSSteps = value;
+                OnPropertyChanged("WPSCancelSteps");
+            }
+        }
+
+    }
+}
