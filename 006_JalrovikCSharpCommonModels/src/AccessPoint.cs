@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Text;
-using Jalrovik.CSharp.Common.Helpers.Wlan;
+using static Jalrovik.CSharp.Common.Helpers.Wlan;
 using HelperClasses.Properties;
 
 namespace Jalrovik.CSharp.Common.Models
@@ -59,7 +59,7 @@ namespace Jalrovik.CSharp.Common.Models
         {
             bssid = "000000000000";
             ssid = string.Empty;
-            security = Dot11AuthAlgorithm.Open1;
+            security = Dot11AuthAlgorithm.Open80211;
             encryption = Dot11CipherAlgorithm.None;
             rssi = DEFAULT_RSSI;
             networkAuthenticationText = "Open";
@@ -174,7 +174,7 @@ namespace Jalrovik.CSharp.Common.Models
 
             if (securityText.Equals(Resources.ConfirmAccessPointsSettingsScreen_NetworkAuth_WPA2_PSK))
             {
-                Security = Dot11AuthAlgorithm.WPA2PSK;
+                Security = Dot11AuthAlgorithm.RSNA_PSK;
                 return;
             }
 

@@ -111,6 +111,11 @@ namespace Jalrovik.CSharp.Common.Models
         public const String UN_CT_OID_5 = "2.10.2.1.4.1.1";
         public const String UN_CT_OID_6 = "2.7.1.1.3.1.1";
 
+        //  Counter Monitor: printer status (hrPrinterStatus), total printed pages (prtMarkerLifeCount), total scanned pages
+        public const String PrinterStatus = "1.3.6.1.2.1.25.3.5.1.1.1";
+        public const String PrintCount = "1.3.6.1.2.1.43.10.2.1.4.1.1";
+        public const String ScanCount = "1.3.6.1.4.1.1347.46.10.1.1.5.3";
+
         // Search status.
         public const int SEARCHING = 0;
 
