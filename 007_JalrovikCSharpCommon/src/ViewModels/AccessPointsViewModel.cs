@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using HelperClasses;
+using Jalrovik.CSharp.Common.Services.DeviceSettings;
 using HelperClasses.Properties;
 using Jalrovik.CSharp.Common.Helpers;
 using Jalrovik.CSharp.Common.Models;
@@ -137,7 +137,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         private void RefreshFunction()
         {
             Log.Info("RefreshFunction() Method START");
-            if (mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.Network)
+            if (mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.NETWORK)
             {
                 StartWirelessNetworkDiscovery(true);
             }
@@ -231,7 +231,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 accessPointCache.Encryption = SelectedAccessPoint.Encryption;
             }
 
-            if (mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.Network)
+            if (mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.NETWORK)
             {
                 mainVM.ChangeViewModel(new AccessPointSettingsViewModel(mainVM, targetDevice, SelectedAccessPoint, false));
             }
@@ -243,7 +243,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         public void PrevPage()
         {
-            if (mainVM.ApplicationData.ApplicationMode != ApplicationData.Connection.Network)
+            if (mainVM.ApplicationData.ApplicationMode != ApplicationData.Connection.NETWORK)
             {
                 // Clear out all the previous returned Access Points in mainVm
                 mainVM.ClearDeviceResponse();
@@ -313,7 +313,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 mainVM.UserToken = uToken;
             }
 
-            if (mainVM.UserToken != null || mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.Admin)
+            if (mainVM.UserToken != null)
             {
                 Thread myThread = new Thread(DiscoverWirelessNetworks);
                 myThread.Start();
@@ -434,7 +434,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         /// </summary>
         private void ShowSearchingDialog()
         {
-            mainVM.SetLoadingMessage(AccessPointDialogLoadingTypeId.Searching);
+            mainVM.SetLoadingMessage(OID.SEARCHING);
             mainVM.ShowLoadingScreen();
         }
 

@@ -108,8 +108,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             if (this.easySetupIsChecked == true)
             {
-                mainVM.Parameters.Mode = Fenvevo.Device.Applications.AddDeviceWizard.DiscoveryMode.AllDevices;
-                mainVM.Parameters.LocalMode = Fenvevo.Device.Applications.AddDeviceWizard.LocalNetworkMode.BonjourNearby;
+                mainVM.Parameters.Mode = Fenvevo.Device.Applications.AddDeviceWizard.DiscoveryMode.DIMODE_LOCAL;
+                mainVM.Parameters.LocalMode = Fenvevo.Device.Applications.AddDeviceWizard.LocalNetworkMode.LNM_IPV4;
                 mainVM.ChangeViewModel(new DeviceSelectionViewModel(mainVM, true));
             }
             else if (this.advancedSetupIsChecked == true)

@@ -2,7 +2,6 @@ using HelperClasses.Properties;
 using Jalrovik.CSharp.Common.Services;
 using Jalrovik.CSharp.Common.Helpers;
 using Jalrovik.CSharp.Common.Models;
-using HelperClasses;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -486,7 +485,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             Log.Info("ExecuteSelectedOptions() Method Called");
             //For a network connection, just close the window...
-            if(mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.Network)
+            if(mainVM.ApplicationData.ApplicationMode == ApplicationData.Connection.NETWORK)
             {
                 ((Window)o).Close();
                 return;
@@ -602,7 +601,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         private void ToggleScanCheckBox()
         {
-            if (mainVM.ApplicationData.ApplicationMode != ApplicationData.Connection.Network)
+            if (mainVM.ApplicationData.ApplicationMode != ApplicationData.Connection.NETWORK)
             {
                 if ((!string.IsNullOrEmpty(mainVM.ApplicationData.ModelName) && mainVM.ApplicationData.ModelName.Contains("P")) || !IsTWAINInstalled())
                 {

@@ -1,6 +1,5 @@
 using HelperClasses.Properties;
 using Jalrovik.CSharp.Common.Helpers;
-using Jalrovik.CSharp.Common.Resources;
 using System.Windows;
 using System.Windows.Input;
 

@@ -15,9 +15,7 @@ using Jalrovik.CSharp.Common.Models;
 using Jalrovik.CSharp.Common.Services;
 using Jalrovik.CSharp.Common.Helpers;
 using Device = Jalrovik.CSharp.Common.Models.Device;
-using HelperClasses.Enums.SystemRelated;
-using HelperClasses.Enums.CommonFunction;
-using HelperClasses.Enums.DeviceRelated;
+using Jalrovik.CSharp.Common.Services.DeviceSettings;
 using System.Management;
 
 namespace Jalrovik.CSharp.Common.ViewModels
@@ -90,12 +88,12 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Log.Debug("CT_MAILSLOT: " + CT_MAILSLOT);
             Log.Debug("WST_MAILSLOT: " + WST_MAILSLOT);
 
-            if (ApplicationData.ApplicationMode == ApplicationData.Connection.Wired)
+            if (ApplicationData.ApplicationMode == ApplicationData.Connection.NETWORK)
             {
                 LoadingMessage = HelperClasses.Properties.Resources.LoadingMessage;
             }
 
-            if (ApplicationData.ApplicationMode == ApplicationData.Connection.Wireless)
+            if (ApplicationData.ApplicationMode == ApplicationData.Connection.USB)
             {
                 // Start WST mailslot server
                 InitWSTMailslotServer();
@@ -209,7 +207,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             if (canClosed)
             {
-                if (ApplicationData.ApplicationMode == ApplicationData.Connection.Wired)
+                if (ApplicationData.ApplicationMode == ApplicationData.Connection.NETWORK)
                 {
                     if (UserToken != null && TargetDevice != null)
                     {
