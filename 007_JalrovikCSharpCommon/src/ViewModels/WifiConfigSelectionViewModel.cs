@@ -56,6 +56,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             mainVM.SetupFinished = false;
             ToolOption = Resources.WelcomeScreen_Option1;
+            AutoIsChecked = true;
+            ManualIsChecked = false;
         }
 
         private ICommand nextPageCommand;

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace WifiSetupTool.Views
+{
+    public partial class ConnectToLANInformationView : UserControl
+    {
+        public ConnectToLANInformationView()
+        {
+            InitializeComponent();
+        }
+    }
+}
