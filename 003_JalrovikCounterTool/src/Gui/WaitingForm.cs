@@ -1,5 +1,3 @@
-using Jalrovik.CoreServices.Common.Services;
-using Jalrovik.CounterTool.Gui.Properties;
 using log4net;
 using System;
 using System.Globalization;

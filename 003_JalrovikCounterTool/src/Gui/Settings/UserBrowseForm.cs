@@ -1,10 +1,7 @@
 using Jalrovik.CounterFileSending.Controller;
-using Jalrovik.CounterFileSending.Properties;
 using Jalrovik.CounterFileSending.Scheduler;
 using Jalrovik.CounterFileSending.ValueObjects;
-using Jalrovik.CounterTool.Analysis;
 using Jalrovik.CounterTool.Controller;
-using Jalrovik.CoreServices.Security;
 using System;
 using System.Globalization;
 using System.IO;
@@ -137,9 +134,9 @@ namespace Jalrovik.CounterTool.Gui.Settings
                         StartScheduler();
                         this.Hide();
                         CloseOpenedForms(typeof(UserBrowseForm).Name);
-                        CloseOpenedForms(typeof(SettingsTool.SettingsMainForm).Name);
+                        CloseOpenedForms(typeof(SettingsMainForm).Name);
                         CloseOpenedForms(typeof(UserGeneralSettings).Name);
-                        var settingsMainDialog = new SettingsTool.SettingsMainForm(false);
+                        var settingsMainDialog = new SettingsMainForm(false);
                         settingsMainDialog.Owner = ParentForm;
                         settingsMainDialog.FormBorderStyle = FormBorderStyle.FixedDialog;
                         settingsMainDialog.ShowDialog();
