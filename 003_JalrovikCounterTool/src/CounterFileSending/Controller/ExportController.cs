@@ -45,7 +45,7 @@ namespace Jalrovik.CounterFileSending.Controller
             DateTime now = DateTime.Now;
             string folder = userExport ? Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) : Path.GetTempPath();
             string path = Path.Combine(folder, GetFileBaseName(now) + "." + format.ToLowerInvariant());
-            string date = now.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            string date = DataController.GetDate();
 
             if (format == "XML")
             {
