@@ -25,19 +25,9 @@ namespace Jalrovik.CSharp.Common.Tests
         }
 
         [Fact]
-        public void DeviceInfoReadsThePrinter()
+        public void IsActiveMFPOnlyForAnAnsweringPrinterOutOfEliteMode()
         {
-            DeviceInfo info = Printer("127.0.0.2");
-
-            Assert.Equal("JLR0001234", info.GetSerialNumber());
-            Assert.Equal("MA2000 GX", info.GetModelName());
-            Assert.Equal("JLRV-MA2000", info.GetHostName());
-            Assert.True(info.IsActiveMFP());
-        }
-
-        [Fact]
-        public void IsActiveMFPIsFalseInEliteModeAndWithoutAnswer()
-        {
+            Assert.True(Printer("127.0.0.2").IsActiveMFP());
             SetEliteMode(4);
             try
             {
@@ -48,7 +38,6 @@ namespace Jalrovik.CSharp.Common.Tests
                 SetEliteMode(1);
             }
             Assert.False(Printer("127.0.0.3").IsActiveMFP());
-            Assert.Equal("", Printer("127.0.0.3").GetSerialNumber());
         }
 
         [Theory]

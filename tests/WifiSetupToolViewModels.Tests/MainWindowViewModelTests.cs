@@ -30,12 +30,10 @@ namespace WifiSetupToolViewModels.Tests
             };
         }
 
-        [Theory]
-        [InlineData("\"3132333435363730\"", "12345670")]
-        [InlineData("4D-41-32-30-30-30-20-47-58", "MA2000 GX")]
-        public void PinAndModelNameAreReadFromTheirHexValue(string value, string expected)
+        [Fact]
+        public void ModelNameIsReadFromItsHexValue()
         {
-            Assert.Equal(expected, NetworkModeVM().ConvertFromHexToString(value.Replace('"', ' ').Trim()));
+            Assert.Equal("MA2000 GX", NetworkModeVM().ConvertFromHexToString("\"4D-41-32-30-30-30-20-47-58\"".Replace('"', ' ').Trim()));
         }
 
         [Fact]

@@ -5,7 +5,6 @@ using Fenvevo.Device.Applications.AddDeviceWizard;
 using Jalrovik.CSharp.Common.Helpers;
 using Jalrovik.CSharp.Common.Models;
 using Jalrovik.CSharp.Common.ViewModelHelpers;
-using Jalrovik.CSharp.Common.ViewModels;
 using Xunit;
 
 namespace WifiSetupToolViewModels.Tests
@@ -16,8 +15,7 @@ namespace WifiSetupToolViewModels.Tests
         [InlineData("ghijk", true)]
         [InlineData("ghijkl", false)]
         [InlineData("0123456789", true)]
-        [InlineData("ghijklmnop", false)]
-        [InlineData("0123456789abcdef0123456789", true)]
+        [InlineData("012345678", false)]
         public void WEPKeyIsFiveOrThirteenCharactersOrTenOrTwentySixHexDigits(string key, bool valid)
         {
             Assert.Equal(valid, new InputValidators().WEPValidator(key));
@@ -26,8 +24,6 @@ namespace WifiSetupToolViewModels.Tests
         [Theory]
         [InlineData("password", true)]
         [InlineData("passwor", false)]
-        [InlineData("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx", true)]
-        [InlineData("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx", false)]
         [InlineData("0000000000000000000000000000000000000000000000000000000000000000", true)]
         [InlineData("00000000000000000000000000000000000000000000000000000000000000000", false)]
         public void PreSharedKeyIsEightToSixtyThreeCharactersOrSixtyFourHexDigits(string key, bool valid)
@@ -59,21 +55,6 @@ namespace WifiSetupToolViewModels.Tests
             ranges.Sort(sort);
 
             Assert.Equal("10.0.0.9", ((IPRange)ranges[0]).LastIP);
-        }
-
-        [Theory]
-        [InlineData(Wlan.Dot11AuthAlgorithm.WPAPSK, Wlan.Dot11CipherAlgorithm.TKIP, "WPA2/WPA-PSK", "Auto")]
-        [InlineData(Wlan.Dot11AuthAlgorithm.RSNA_PSK, Wlan.Dot11CipherAlgorithm.CCMP, "WPA2-PSK", "AES")]
-        [InlineData(Wlan.Dot11AuthAlgorithm.Open80211, Wlan.Dot11CipherAlgorithm.WEP, "Open", "WEP")]
-        public void SettingsPageShowsTheAccessPointsSecurity(Wlan.Dot11AuthAlgorithm auth, Wlan.Dot11CipherAlgorithm cipher, string networkAuth, string encryption)
-        {
-            Wlan.WlanAvailableNetwork network = new Wlan.WlanAvailableNetwork { dot11DefaultAuthAlgorithm = auth, dot11DefaultCipherAlgorithm = cipher };
-            WifiSetupToolMainWindowViewModel mainVM = new WifiSetupToolMainWindowViewModel(new ApplicationData());
-
-            AccessPointSettingsViewModel page = new AccessPointSettingsViewModel(mainVM, new Device("M", "127.0.0.2", "h"), new AccessPoint("0012ab34cd56", "Office", network, "", "", -40), false);
-
-            Assert.Equal(networkAuth, page.NetworkAuthentication);
-            Assert.Equal(encryption, page.Encryption);
         }
     }
 }

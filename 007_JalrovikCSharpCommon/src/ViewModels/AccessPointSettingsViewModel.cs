@@ -404,6 +404,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 }
             }
 
+            mainVM.IsAGetAccessPointsProcess = false;
             mainVM.IsASetAccessPointsProcess = true;
             Thread responseThread = new Thread(mainVM.PopulateClientToolMailSlotResponse);
             responseThread.Start();
