@@ -740,7 +740,7 @@ namespace Jalrovik.CounterTool
             {
                 LogHistory logHistory = new LogHistory();
 
-                if (DataController.LoadData<LogHistory>(ref logHistory, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
+                if (DataController.LoadData<LogHistory>(ref logHistory, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_EVENTLOG_FILENAME))
                     logger.Info("########## Export Event Log Recorded: Success ##########");
                 else
                     logger.Info("########## Export Event Log Recorded: Fail ##########");

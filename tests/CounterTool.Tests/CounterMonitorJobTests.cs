@@ -117,10 +117,14 @@ namespace CounterTool.Tests
             }
         }
 
-        [Fact]
-        public void Send_WithoutAReachableServer_FailsAndRecordsIt()
+        [Theory]
+        [InlineData("scan-secret", "The counter file was sent to the server.", "event_log_success_result")]
+        [InlineData("wrong", "The counter file could not be sent to the server.", "event_log_error_result")]
+        public void Send_PutsTheCounterFileIntoTheShareOnlyWithTheRightAccount(string password, string message, string result)
         {
-            SaveSettings(NewSettings(FileFormat.CSV));
+            CounterMonitorSettingsData settings = NewSettings(FileFormat.CSV);
+            settings.ServerSettings.Password = password;
+            SaveSettings(settings);
             string file = null;
             List<string> messages = Ui.Run(() =>
             {
@@ -131,8 +135,38 @@ namespace CounterTool.Tests
                 }
             });
             File.Delete(file);
-            Assert.Equal(new[] { "The counter file could not be sent to the server." }, messages);
-            AssertEvent(LastEvent(), LogEvent.EventType.MANUAL_SEND, "event_log_manual_send", "event_log_error_result");
+
+            Assert.Equal(new[] { message }, messages);
+            Assert.Equal(result == "event_log_success_result", File.Exists(Path.Combine(ShareFolder, Path.GetFileName(file))));
+            AssertEvent(LastEvent(), LogEvent.EventType.MANUAL_SEND, "event_log_manual_send", result);
+        }
+
+        [Fact]
+        public void ScheduledSending_AtTheSetTime_PutsTheCounterFileIntoTheShareAndRecordsIt()
+        {
+            CounterMonitorSettingsData settings = NewSettings(FileFormat.XML);
+            DateTime at = DateTime.Now.AddSeconds(75); // the minute that starts 15 to 75 seconds from now
+            settings.GeneralSettingsSchedulingValue.Hour = at.Hour;
+            settings.GeneralSettingsSchedulingValue.Minute = at.Minute;
+            SaveSettings(settings);
+            string[] before = Directory.GetFiles(ShareFolder, "*.xml");
+            Ui.Run(() =>
+            {
+                using (CounterMainForm form = ShowMainForm())
+                {
+                }
+            });
+
+            LogEvent sent = null;
+            for (int i = 0; i < 100 && sent == null; i++)
+            {
+                System.Threading.Thread.Sleep(1000);
+                sent = DataController.GetEntries()?.LogEventHistory.FirstOrDefault(e => e.Type == LogEvent.EventType.SCHEDULED_SEND);
+            }
+
+            Assert.NotNull(sent);
+            AssertEvent(sent, LogEvent.EventType.SCHEDULED_SEND, "event_log_scheduled_send", "event_log_success_result");
+            Assert.Single(Directory.GetFiles(ShareFolder, "*.xml").Except(before));
         }
 
         [Fact]
@@ -251,6 +285,64 @@ namespace CounterTool.Tests
             AssertEvent(logEvent, LogEvent.EventType.EVENT, "event_log_update_settings", "event_log_success_result");
             Assert.Equal(SendingInterval.DAILY, logEvent.LogEventDetails.OldLogEvent.SendingInterval);
             Assert.Equal(SendingInterval.WEEKLY, logEvent.LogEventDetails.NewLogEvent.SendingInterval);
+        }
+
+        [Theory]
+        [InlineData("counters", "The server folder was reached.", "The settings were saved.", "event_log_success_result")]
+        [InlineData("missing", "The server folder could not be reached.", "The server folder could not be reached.", "event_log_error_result")]
+        public void AdminServerSettings_TestConnectionAndOK_SaveOnlyAShareThatIsReached(string folder, string tested, string saved, string result)
+        {
+            CounterMonitorSettingsData settings = NewSettings(FileFormat.CSV);
+            settings.ServerSettings.FolderPath = "old";
+            SaveSettings(settings);
+            List<string> messages = Ui.Run(() =>
+            {
+                using (CounterMainForm form = ShowMainForm())
+                using (SettingsMainForm admin = new SettingsMainForm(true))
+                {
+                    admin.Show();
+                    Ui.Find<TabControl>(admin, "tabControl_settings").SelectedIndex = 1;
+                    Ui.Find<TextBox>(admin, "txt_folderPath").Text = folder;
+                    Ui.Click(admin, "btn_testConnection");
+                    Ui.Click(admin, "btn_ok");
+                }
+            });
+
+            Assert.Equal(new[] { tested, saved }, messages);
+            CounterMonitorSettingsData loaded = null;
+            Assert.True(DataController.LoadData(ref loaded, SettingsPath));
+            Assert.Equal(result == "event_log_success_result" ? folder : "old", loaded.ServerSettings.FolderPath);
+            AssertEvent(LastEvent(), LogEvent.EventType.EVENT, "event_log_update_settings", result);
+            Assert.Equal(Jalrovik.CounterTool.Controller.StringController.GetStringId("tabPage_Server_Settings"), LastEvent().UpdateHistory);
+        }
+
+        [Fact]
+        public void GenerateConfigFile_WritesTheAdminSettingsWhereTheAdminSaysAndRecordsIt()
+        {
+            SaveSettings(NewSettings(FileFormat.XML, SendingInterval.WEEKLY));
+            string config = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            List<string> messages = Ui.Run(() =>
+            {
+                using (SettingsMainForm admin = new SettingsMainForm(true))
+                {
+                    admin.Show();
+                    Ui.Click(admin, "btn_generate_config_file");
+                }
+            }, dialog =>
+            {
+                // The "Save As" dialog: type the file name and press Save.
+                dialog.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && !c.Text.Contains("*")).Text = config;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                return false;
+            });
+
+            CounterMonitorSettingsData generated = null;
+            Assert.True(DataController.LoadData(ref generated, config));
+            File.Delete(config);
+            Assert.Equal(new[] { "The configuration file was generated." }, messages);
+            Assert.Equal(SendingInterval.WEEKLY, generated.GeneralSettingsSchedulingValue.SendingInterval);
+            Assert.Equal("counters", generated.ServerSettings.FolderPath);
+            AssertEvent(LastEvent(), LogEvent.EventType.INFORMATION, "event_log_export", "event_log_success_result");
         }
 
         [Theory]

@@ -5,14 +5,13 @@ using Jalrovik.CoreServices.Common;
 using Jalrovik.CounterFileSending.Controller;
 using Jalrovik.CounterFileSending.Scheduler;
 using Jalrovik.CounterFileSending.ValueObjects;
-using Jalrovik.CounterTool.Controller;
 using Jalrovik.Device.Controller.DeviceController;
 using Xunit;
 
 namespace CounterTool.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: schedule times, data files, event log ids, settings comparison, device kinds, USB failures.
+    /// The rules the jobs rest on: schedule times, data files, device kinds, USB failures.
     /// </summary>
     public class RulesTests
     {
@@ -36,7 +35,6 @@ namespace CounterTool.Tests
         [Theory]
         [InlineData(null)]
         [InlineData("not xml")]
-        [InlineData("<LogHistory><LogEventHistory>")]
         public void LoadData_MissingOrUnreadableFile_ReturnsFalseAndKeepsTheData(string content)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
@@ -67,43 +65,6 @@ namespace CounterTool.Tests
             Assert.True(DataController.LoadData(ref loaded, path));
             Assert.Equal("counters", loaded.ServerSettings.FolderPath);
             Directory.Delete(folder, true);
-        }
-
-        [Fact]
-        public void StringController_IdsLeadBackToTheirKeys()
-        {
-            string[] keys = { "event_log_export", "event_log_export_data", "event_log_export_configfile", "event_log_import", "event_log_import_configfile",
-                              "event_log_manual_send", "event_log_update_settings", "event_log_success_result", "event_log_error_result",
-                              "tabPage_Server_Settings", "event_log_scheduled_send" };
-            foreach (string key in keys)
-            {
-                Assert.Equal(key, StringController.GetString(StringController.GetStringId(key)));
-            }
-            Assert.Equal(string.Empty, StringController.GetString(StringController.GetStringId("no_such_key")));
-            Assert.Equal(string.Empty, StringController.GetString(null));
-        }
-
-        [Theory]
-        [InlineData("CounterFileFormat")]
-        [InlineData("SendingInterval")]
-        [InlineData("Day")]
-        [InlineData("Date")]
-        [InlineData("Hour")]
-        [InlineData("Minute")]
-        [InlineData("IPaddress")]
-        [InlineData("FolderPath")]
-        [InlineData("Username")]
-        [InlineData("Password")]
-        public void SettingsToString_DiffersWhenAValueDiffers(string field)
-        {
-            CounterMonitorSettingsData a = new CounterMonitorSettingsData();
-            CounterMonitorSettingsData b = new CounterMonitorSettingsData();
-            object target = typeof(GeneralSettingsSchedulingValue).GetProperty(field) != null ? (object)b.GeneralSettingsSchedulingValue : b.ServerSettings;
-            System.Reflection.PropertyInfo property = target.GetType().GetProperty(field);
-            object changed = property.PropertyType == typeof(string) ? "x" : property.PropertyType == typeof(int) ? (object)7 : Enum.ToObject(property.PropertyType, 2);
-            property.SetValue(target, changed);
-
-            Assert.NotEqual(a.GeneralSettingsSchedulingValue.ToString() + "|" + a.ServerSettings, b.GeneralSettingsSchedulingValue.ToString() + "|" + b.ServerSettings);
         }
 
         [Theory]

@@ -110,6 +110,8 @@ namespace CounterTool.Tests
     {
         protected static readonly string SettingsPath = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
         protected static readonly string EventLogPath = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_EVENTLOG_FILENAME;
+        /// <summary>The share folder "counters" of the share stand-in's server (stubs/share/share.sh).</summary>
+        protected static readonly string ShareFolder = Path.Combine(Environment.GetEnvironmentVariable("JALROVIK_SHARE_ROOT") ?? "/tmp/jalrovik-share", "counters");
         protected static readonly string[] NetworkArgs = { "en", "Jalrovik MA2000 GX", "127.0.0.2", "Jalrovik MA2000 GX" };
 
         protected AppDataTest()
@@ -128,14 +130,14 @@ namespace CounterTool.Tests
             File.Delete(EventLogPath);
         }
 
-        /// <summary>Settings whose sending time is 12 hours away, so that no scheduled sending runs during the tests.</summary>
+        /// <summary>Settings whose sending time is 12 hours away, so that no scheduled sending runs during the tests; the server is the share stand-in.</summary>
         protected static CounterMonitorSettingsData NewSettings(FileFormat format, SendingInterval interval = SendingInterval.DAILY)
         {
             CounterMonitorSettingsData settings = new CounterMonitorSettingsData();
             settings.GeneralSettingsSchedulingValue.CounterFileFormat = format;
             settings.GeneralSettingsSchedulingValue.SendingInterval = interval;
             settings.GeneralSettingsSchedulingValue.Hour = (DateTime.Now.Hour + 12) % 24;
-            settings.ServerSettings = new ServerSettingsData { IPaddress = "127.0.0.1", FolderPath = "counters", Username = "user", Password = "secret" };
+            settings.ServerSettings = new ServerSettingsData { IPaddress = "127.0.0.1", FolderPath = "counters", Username = "scanuser", Password = "scan-secret" };
             return settings;
         }
 
