@@ -46,7 +46,7 @@ namespace Jalrovik.CounterTool.Gui
                 Task.Factory.StartNew(Worker).ContinueWith(t =>
                 {
                     t.Dispose();
-                    Close();
+                    DialogResult = DialogResult.OK;
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception ex)
