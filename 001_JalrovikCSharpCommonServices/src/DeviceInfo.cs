@@ -87,12 +87,12 @@ namespace Jalrovik.CSharp.Common.Services
             {
                 snmpData = this.adaptor.SendGet(snmpTarget, this.JalrovikPrinterMFP);
 
-                if (snmpData.ErrorStatus == 0 || snmpData.OpStatus == 0)
+                if (snmpData.ErrorStatus == 0 && snmpData.OpStatus == 0)
                 {
                     //check if machine is in elite mode                 
                     SnmpData snmpDataxRCF = this.adaptor.SendGet(snmpTarget, "1.3.6.1.4.1.1347.40.38.1.1.1.1");
 
-                    if (snmpDataxRCF.ErrorStatus == 0 || snmpDataxRCF.OpStatus == 0)
+                    if (snmpDataxRCF.ErrorStatus == 0 && snmpDataxRCF.OpStatus == 0)
                     {
                         int value = 0;
                         if (Int32.TryParse(snmpDataxRCF.ToValue(0).ToString(), out value))
@@ -112,7 +112,7 @@ namespace Jalrovik.CSharp.Common.Services
                     {
                         SnmpData interfaceData = this.adaptor.SendGetNext(snmpTarget, ifDescr);
 
-                        if (interfaceData.ErrorStatus == 0 || interfaceData.OpStatus == 0)
+                        if (interfaceData.ErrorStatus == 0 && interfaceData.OpStatus == 0)
                         {
                             if (interfaceData.ToValue(0).ToString().Contains("eth") || interfaceData.ToValue(0).ToString().Contains("wlan"))
                             {
@@ -217,7 +217,6 @@ namespace Jalrovik.CSharp.Common.Services
             this.timer = new System.Timers.Timer();
             this.timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_tick);
             this.timer.Interval = 1000; // 1 second
-            this.timer.Start();
         }
 
         #region ASYNCHRONOUS DISCOVERY
@@ -258,22 +257,32 @@ namespace Jalrovik.CSharp.Common.Services
 
         private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            //Register event handler before starting discovery
-
-            EventManagerFactory.GetEventManager().AddHandler("NEW_DEVICE_DEVENT", new GlobalEventHandler(this.HandleNewDeviceEvent));
-
-            // now start discovery
-            this.discovery = new SnmpDiscovery();
-
-            foreach (Hashtable table in this.discoveries)
+            lock (this.backgroundWorkerCancel)
             {
-                try
+                // discovery cancelled while it was being prepared
+                if (this.isCancelled)
+                    return;
+
+                //Register event handler before starting discovery
+
+                EventManagerFactory.GetEventManager().AddHandler("NEW_DEVICE_DEVENT", new GlobalEventHandler(this.HandleNewDeviceEvent));
+
+                // now start discovery
+                this.discovery = new SnmpDiscovery();
+
+                foreach (Hashtable table in this.discoveries)
                 {
-                    this.discoveriesInProgress.Add(this.discovery.StartNetworkDiscovery(table, parameters.LocalMode.Equals(LocalNetworkMode.LNM_IPV6) || parameters.LocalMode.Equals(LocalNetworkMode.LNM_IPV4_AND_IPV6)));
+                    try
+                    {
+                        this.discoveriesInProgress.Add(this.discovery.StartNetworkDiscovery(table, parameters.LocalMode.Equals(LocalNetworkMode.LNM_IPV6) || parameters.LocalMode.Equals(LocalNetworkMode.LNM_IPV4_AND_IPV6)));
+                    }
+                    catch (ArgumentException)
+                    {
+                    }
                 }
-                catch (ArgumentException)
-                {
-                }
+
+                // monitor completion only once all discoveries are registered
+                this.timer.Start();
             }
         }
 
@@ -538,13 +547,17 @@ namespace Jalrovik.CSharp.Common.Services
         
         public void Cancel()
         {
-            if (this.isCancelled)
-                return;
+            lock (this.backgroundWorkerCancel)
+            {
+                if (this.isCancelled)
+                    return;
+
+                this.isCancelled = true;
+            }
 
             EventManagerFactory.GetEventManager().RemoveHandler("NEW_DEVICE_DEVENT", new GlobalEventHandler(this.HandleNewDeviceEvent));
 
             // if user cancelled (or project was closed) during discovery, cancel everything
-            this.isCancelled = true;
             this.IsDiscoveryActive = false;
             this.timer.Stop();
 

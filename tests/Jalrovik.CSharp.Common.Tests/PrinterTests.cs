@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
@@ -62,6 +64,45 @@ namespace Jalrovik.CSharp.Common.Tests
             Assert.Equal("MA2000 GX", printer.Model);
             Assert.Equal("JLRV-MA2000", printer.Hostname);
             Assert.False(discoverer.IsDiscoveryActive);
+        }
+
+        // Completions posted to a thread that runs them later, as a window's thread does.
+        private class PostedLater : SynchronizationContext
+        {
+            public readonly BlockingCollection<Action> Posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                Posted.Add(() => callback(state));
+            }
+        }
+
+        [Fact]
+        public void DiscovererCancelledWhilePreparingFindsNothing()
+        {
+            DiscoveryParameters parameters = DiscoveryParameters.Default;
+            parameters.Mode = DiscoveryMode.DIMODE_BY_ADDRESS;
+            parameters.Addresses.Add("127.0.0.2");
+            List<FoundEventArgs> found = new List<FoundEventArgs>();
+            bool complete = false;
+            PostedLater later = new PostedLater();
+
+            Thread window = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(later);
+                Discoverer discoverer = new Discoverer(parameters);
+                discoverer.AgentFound += (sender, e) => found.Add(e);
+                discoverer.DiscoverComplete += (sender, e) => complete = true;
+                discoverer.Cancel();
+            });
+            window.Start();
+            window.Join();
+            later.Posted.Take()();
+            later.Posted.Take()();
+            Thread.Sleep(3000);
+
+            Assert.True(complete);
+            Assert.Empty(found);
         }
     }
 }
