@@ -118,9 +118,9 @@ namespace Jalrovik.CSharp.Common.Models
             this.ssid = ssid;
             this.networkAuthenticationText = networkAuthenticationText;
             this.encryptionText = encryptionText;
-            GetSecurityIntValue(networkAuthenticationText);
-            GetEncryptionIntValue(encryptionText);
             TranslateUntranslatedStrings();
+            GetSecurityIntValue(this.networkAuthenticationText);
+            GetEncryptionIntValue(this.encryptionText);
             this.rssi = rssi;
             wepKey = "";
             preSharedKey = "";

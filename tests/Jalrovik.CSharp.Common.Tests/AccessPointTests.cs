@@ -12,7 +12,7 @@ namespace Jalrovik.CSharp.Common.Tests
         [InlineData("Open", "WEP", default(Dot11AuthAlgorithm), Dot11CipherAlgorithm.WEP, "Open", "WEP")]
         [InlineData("WPA2/WPA-PSK", "Auto", Dot11AuthAlgorithm.WPAPSK, Dot11CipherAlgorithm.TKIP, "WPA2/WPA-PSK", "Auto")]
         [InlineData("WPA2-PSK", "AES", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.CCMP, "WPA2-PSK", "AES")]
-        [InlineData("WPA2-PSK", "AUTO", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.None, "WPA2-PSK", "Auto")]
+        [InlineData("WPA2-PSK", "AUTO", Dot11AuthAlgorithm.RSNA_PSK, Dot11CipherAlgorithm.TKIP, "WPA2-PSK", "Auto")]
         public void SecurityAndEncryptionTextMapToAuthenticationAndCipher(string security, string encryption, Dot11AuthAlgorithm auth, Dot11CipherAlgorithm cipher, string shownSecurity, string shownEncryption)
         {
             AccessPoint accessPoint = new AccessPoint("00a0b1c2d3e4", "Office", security, encryption, -40);
