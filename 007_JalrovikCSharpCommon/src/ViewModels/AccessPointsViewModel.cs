@@ -367,7 +367,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 workerThread = new Thread(mainVM.PopulateClientToolMailSlotResponse);
                 workerThread.Start();
 
-                while (!workerThread.IsAlive) ;
+                while (workerThread.ThreadState == ThreadState.Unstarted) ;
                 workerThread.Join();
             }
 

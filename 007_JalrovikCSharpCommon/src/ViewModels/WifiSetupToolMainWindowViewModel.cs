@@ -604,7 +604,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
             t1.Start();
 
-            while (!t1.IsAlive) ;
+            while (t1.ThreadState == ThreadState.Unstarted) ;
             Thread.Sleep(1);
             t1.Join();
 
@@ -651,7 +651,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
             t1.Start();
 
-            while (!t1.IsAlive) ;
+            while (t1.ThreadState == ThreadState.Unstarted) ;
             Thread.Sleep(1);
             t1.Join();
 
@@ -709,7 +709,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
                 t1.Start();
 
-                while (!t1.IsAlive) ;
+                while (t1.ThreadState == ThreadState.Unstarted) ;
                 Thread.Sleep(1);
                 t1.Join();
 
@@ -774,7 +774,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
             t1.Start();
 
-            while (!t1.IsAlive) ;
+            while (t1.ThreadState == ThreadState.Unstarted) ;
             Thread.Sleep(1);
             t1.Join();
 
@@ -837,7 +837,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
                 t1.Start();
 
-                while (!t1.IsAlive) ;
+                while (t1.ThreadState == ThreadState.Unstarted) ;
                 Thread.Sleep(1);
                 t1.Join();
 
@@ -919,7 +919,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
             t1.Start();
 
-            while (!t1.IsAlive) ;
+            while (t1.ThreadState == ThreadState.Unstarted) ;
             Thread.Sleep(1);
             t1.Join();
 
@@ -976,7 +976,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
                 t1.Start();
 
-                while (!t1.IsAlive) ;
+                while (t1.ThreadState == ThreadState.Unstarted) ;
                 Thread.Sleep(1);
                 t1.Join();
 
@@ -1056,7 +1056,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
             t1.Start();
 
-            while (!t1.IsAlive) ;
+            while (t1.ThreadState == ThreadState.Unstarted) ;
             Thread.Sleep(1);
             t1.Join();
 
@@ -1104,7 +1104,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Thread t1 = new Thread(PopulateClientToolMailSlotResponse);
                 t1.Start();
 
-                while (!t1.IsAlive) ;
+                while (t1.ThreadState == ThreadState.Unstarted) ;
                 Thread.Sleep(1);
                 t1.Join();
 
