@@ -154,6 +154,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
                     // call SNMP 
                     GetAccessPointsList();
+                    Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                     System.Windows.Threading.Dispatcher.Run();
                 };
 

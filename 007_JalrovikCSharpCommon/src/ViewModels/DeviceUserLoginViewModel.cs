@@ -151,6 +151,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Thread newLoginThread = new Thread(() =>
                 {
                     ProcessNextScreen();
+                    Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                     Dispatcher.Run();
                 });
                 newLoginThread.SetApartmentState(ApartmentState.STA);

@@ -75,6 +75,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 }));
                 }
 
+                Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                 Dispatcher.Run();
             });
 

@@ -104,6 +104,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                     {
                         mainVM.HideLoadingScreen();
                     }
+                    Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                     Dispatcher.Run();
                 });
                 registerThread.SetApartmentState(ApartmentState.STA);

@@ -593,6 +593,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                     Log.Info("############# Shutting down Wi-Fi Setup Tool #############");
                     Environment.Exit(Environment.ExitCode);
                 }
+                System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Background);
                 System.Windows.Threading.Dispatcher.Run();
             });
             thread.SetApartmentState(ApartmentState.STA);

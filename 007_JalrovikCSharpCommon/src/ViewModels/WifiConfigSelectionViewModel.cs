@@ -162,6 +162,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                             mainVM.HideLoadingScreen();
                         }
                         mainVM.HideLoadingScreen();
+                        System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Background);
                         System.Windows.Threading.Dispatcher.Run();
                     });
                     thread.SetApartmentState(ApartmentState.STA);
