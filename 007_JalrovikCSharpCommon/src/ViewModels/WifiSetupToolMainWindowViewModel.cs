@@ -396,12 +396,15 @@ namespace Jalrovik.CSharp.Common.ViewModels
                         {
                             if (!IsGarbageOIDS(retval))
                             {
-                                ClientToolMailSlotResponse.Add(retval);
+                                lock (ClientToolMailSlotResponse)
+                                {
+                                    ClientToolMailSlotResponse.Add(retval);
+                                }
                             }
                         }
 
-                        retval = "";
                         Console.WriteLine("[Message] {0}", retval);
+                        retval = "";
                     }
 
                     Thread.Sleep(10);
@@ -562,21 +565,27 @@ namespace Jalrovik.CSharp.Common.ViewModels
                     {
                         AccessPointsListResponse.Add(new List<string>());
 
-                        for (int i = 0; i < ClientToolMailSlotResponse.Count; i++)
+                        lock (ClientToolMailSlotResponse)
                         {
-                            AccessPointsListResponse[AccessPointsListResponse.Count - 1].Add(ClientToolMailSlotResponse[i]);
+                            for (int i = 0; i < ClientToolMailSlotResponse.Count; i++)
+                            {
+                                AccessPointsListResponse[AccessPointsListResponse.Count - 1].Add(ClientToolMailSlotResponse[i]);
+                            }
+                            ClientToolMailSlotResponse.Clear();
                         }
-                        ClientToolMailSlotResponse.Clear();
 
                         isExtractionDone = true;
                     }
                     else
                     {
-                        for (int i = 0; i < ClientToolMailSlotResponse.Count; i++)
+                        lock (ClientToolMailSlotResponse)
                         {
-                            deviceResponseForAPSet.Add(ClientToolMailSlotResponse[i]);
+                            for (int i = 0; i < ClientToolMailSlotResponse.Count; i++)
+                            {
+                                deviceResponseForAPSet.Add(ClientToolMailSlotResponse[i]);
+                            }
+                            ClientToolMailSlotResponse.Clear();
                         }
-                        ClientToolMailSlotResponse.Clear();
 
                         isExtractionDone = true;
                     }
@@ -1043,8 +1052,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             Log.Info("IsWifiON() Method Called");
 
-            RunMailslotClientGetter("GET", "WIFI_IS_ON", "1.3.6.1.4.1.1347.40.42.1.1.1.1");
             ClearDeviceResponse();
+            RunMailslotClientGetter("GET", "WIFI_IS_ON", "1.3.6.1.4.1.1347.40.42.1.1.1.1");
             if (!ClientMailSlotIsAvailable)
             {
                 Log.Info("IsWifiON() Method >> Cannot proceed - Mail Slot Error");
@@ -1211,7 +1220,10 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             DeviceResponseValue.Clear();
             DeviceResponseStatus.Clear();
-            clientToolMailSlotResponse.Clear();
+            lock (clientToolMailSlotResponse)
+            {
+                clientToolMailSlotResponse.Clear();
+            }
             clientToolMailSlotResponseStr = "";
         }
 
@@ -1231,7 +1243,10 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             if (ClientToolMailSlotResponse != null)
             {
-                ClientToolMailSlotResponse.Clear();
+                lock (ClientToolMailSlotResponse)
+                {
+                    ClientToolMailSlotResponse.Clear();
+                }
             }
 
             if (DeviceResponseStatus != null)
