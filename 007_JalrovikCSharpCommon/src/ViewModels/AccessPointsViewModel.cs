@@ -38,7 +38,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         public AccessPointsViewModel(WifiSetupToolMainWindowViewModel mainVM, Device targetDevice)
         {
-            Log = new LoggerService(typeof(AccessPointSettingsViewModel));
+            Log = new LoggerService(typeof(AccessPointsViewModel));
 
             this.mainVM = mainVM;
             this.targetDevice = targetDevice;
@@ -54,7 +54,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         public AccessPointsViewModel(WifiSetupToolMainWindowViewModel mainVM)
         {
-            Log = new LoggerService(typeof(AccessPointSettingsViewModel));
+            Log = new LoggerService(typeof(AccessPointsViewModel));
 
             this.mainVM = mainVM;
             this.accessPointCache = new AccessPoint();

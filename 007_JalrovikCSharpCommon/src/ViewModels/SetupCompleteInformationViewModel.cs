@@ -288,7 +288,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 var n = OpenPrinter(",XcvMonitor Standard TCP/IP Port", out hModPort, ref defaults);
                 Console.WriteLine("n: " + n);
                 if (n == 0)
-                    return Marshal.GetLastWin32Error();
+                    return (int)(status = (uint)Marshal.GetLastWin32Error());
                 var p = new PortData
                 {
                     dwVersion = 1,
@@ -308,7 +308,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Marshal.StructureToPtr(p, pData, true);
                 try
                 {
-                    XcvDataW(hModPort, "AddPort", pData, size, out IntPtr pd, 0, out uint d, out status);
+                    if (XcvDataW(hModPort, "AddPort", pData, size, out IntPtr pd, 0, out uint d, out status) == 0)
+                        status = (uint)Marshal.GetLastWin32Error();
                     Console.WriteLine("Result: " + status);
                 }
                 catch(Exception ex)
@@ -446,7 +447,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             }
             set {
                 isPWFChecked = value;
-                OnPropertyChanged("IsChecked");
+                OnPropertyChanged("IsPWFChecked");
             }
         }
 
@@ -456,7 +457,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             }
             set {
                 isSWFChecked = value;
-                OnPropertyChanged("IsChecked");
+                OnPropertyChanged("IsSWFChecked");
             }
         }
 
@@ -570,7 +571,20 @@ namespace Jalrovik.CSharp.Common.ViewModels
                     #endregion ScanWithWiFi
                     if (isChangePortReady && isScanWithWiFiReady)
                     {
-                        SetPrinterPort(mainVM.ApplicationData.DeviceName, deviceIPAddress);
+                        try
+                        {
+                            SetPrinterPort(mainVM.ApplicationData.DeviceName, deviceIPAddress);
+                        }
+                        catch (Exception ex)
+                        {
+                            optionError++;
+                            mainVM.HideLoadingScreen();
+                            Log.Error(ex.Message);
+                            Application.Current.Dispatcher.BeginInvoke(new System.Action(() =>
+                            {
+                                MessageDialog.ShowError(Resources.ERR_CHANGEPORT);
+                            }));
+                        }
                     }
                     
                 }
