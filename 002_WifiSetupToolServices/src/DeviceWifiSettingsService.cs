@@ -64,7 +64,7 @@ namespace WifiSetupTool.Services
         #region Non-Public Methods
         private string GetStringForBSSID(byte[] bytes)
         {
-            uint bufSize = (uint)bytes.Length;
+            uint bufSize = bytes == null ? 0 : (uint)bytes.Length;
             var strArr = new string[bufSize];
             for (int i = 0; i < bufSize; i++)
             {
@@ -115,9 +115,11 @@ namespace WifiSetupTool.Services
                     }
 
 
+                    // the networks of all interfaces so far, each once
+                    this.AccessPoints.Clear();
                     foreach (KeyValuePair<string, Wlan.WlanAvailableNetwork> wifiNetwork in wirelessNetworks)
                     {
-                        if (wifiNetwork.Key == GetStringForSSID(wlanAttributes.wlanAssociationAttributes.dot11Ssid))
+                        if (wlanAttributes.wlanAssociationAttributes.dot11Ssid.SSID != null && wifiNetwork.Key == GetStringForSSID(wlanAttributes.wlanAssociationAttributes.dot11Ssid))
                         {
                             this.CurrentAccessPoint = new AccessPoint(GetStringForBSSID(wlanAttributes.wlanAssociationAttributes.dot11Bssid), wifiNetwork.Value);
                         }
@@ -187,10 +189,9 @@ namespace WifiSetupTool.Services
                             wifiResponse = deviceSettingService.get_wifi_access_point_information(get_wifi_access_point_informationRequest1);
 
                             // Exit loop when we have received network data.
-                            if (wifiResponse.result == RESULT_CODE_TYPE.RESULT_BUSY)
+                            if (wifiResponse.result == RESULT_CODE_TYPE.RESULT_OK)
                             {
-                                System.Windows.Application.Current.Dispatcher.BeginInvoke(
-                                (Action)(() => { ParseWiFiInformation(wifiResponse.wifi_access_point_information); }));
+                                ParseWiFiInformation(wifiResponse.wifi_access_point_information);
                             }
 
                             // Wait a little for network to be known.
@@ -198,7 +199,7 @@ namespace WifiSetupTool.Services
 
                             numberOfAttemptsCurrent++;
                         }
-                        while (wifiResponse.result != RESULT_CODE_TYPE.RESULT_BUSY && numberOfAttemptsCurrent < numberOfAttemptsMax);
+                        while (wifiResponse.result == RESULT_CODE_TYPE.RESULT_BUSY && numberOfAttemptsCurrent < numberOfAttemptsMax);
                     }
 
                     // Call the destroy_wifi_access_point_enumeration() operation.

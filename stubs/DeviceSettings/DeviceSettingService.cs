@@ -2,9 +2,8 @@
 // which is not here; the device is not here either). It is a simulated device, in-process: its address, accounts
 // (with their privilege) and visible Wi-Fi networks come from SimulatedDevice.txt beside this assembly; it checks
 // logins, enumerates those networks and keeps in memory what is set. Another address does not answer (WebException).
-// get_wifi_access_point_information answers RESULT_BUSY with the whole list on the first call: the Wi-Fi Setup Tool
-// (DeviceWifiSettingsService) parses the entries on RESULT_BUSY and stops polling on it, so its loop ends with the
-// list parsed.
+// get_wifi_access_point_information answers RESULT_BUSY (still scanning) on the first call of an enumeration and
+// RESULT_OK with the whole list after that.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +26,7 @@ namespace Jalrovik.CSharp.Common.Services.DeviceSettings
         private static List<WIFI_ACCESS_POINT_INFORMATION_ENTRY> networks;
         private static readonly Dictionary<string, string> sessions = new Dictionary<string, string>();
         private static readonly HashSet<string> enumerations = new HashSet<string>();
+        private static readonly HashSet<string> scanned = new HashSet<string>();
         private static set_wifi_settingRequest wifiSetting;
 
         private static void LoadDevice()
@@ -158,7 +158,12 @@ namespace Jalrovik.CSharp.Common.Services.DeviceSettings
                     return new get_wifi_access_point_informationResponse { result = RESULT_CODE_TYPE.RESULT_INVALID_PARAMETER };
                 }
 
-                return new get_wifi_access_point_informationResponse { result = RESULT_CODE_TYPE.RESULT_BUSY, wifi_access_point_information = networks.ToArray() };
+                if (scanned.Add(request.enumeration))
+                {
+                    return new get_wifi_access_point_informationResponse { result = RESULT_CODE_TYPE.RESULT_BUSY };
+                }
+
+                return new get_wifi_access_point_informationResponse { result = RESULT_CODE_TYPE.RESULT_OK, wifi_access_point_information = networks.ToArray() };
             }
         }
 

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using Fenvevo.Device.Applications.AddDeviceWizard;
 using Jalrovik.CSharp.Common.Models;
 using Jalrovik.CSharp.Common.Services;
 using Jalrovik.CSharp.Common.Services.DeviceSettings;
+using WifiSetupTool.Services;
 using Xunit;
 
 namespace WifiSetupToolViewModels.Tests
@@ -55,6 +58,19 @@ namespace WifiSetupToolViewModels.Tests
 
             Assert.Null(controller.LoginViaUserInput(ip, user, password, DeviceController.AuthMode.DEVICEADMIN, out result));
             Assert.Equal(expected, result);
+        }
+
+        [Fact]
+        public void AccessPointListIsReadFromTheDeviceOnceItHasScanned()
+        {
+            DeviceWifiSettingsService service = new DeviceWifiSettingsService(true);
+            List<AccessPoint> found = null;
+            service.WirelessNetworkListDiscoverComplete += (sender, e) => found = e.AccessPoints;
+
+            service.FetchWirelessNetworksFromDevice(LoginAsAdmin(), Device);
+
+            Assert.Equal(new[] { "Office-WLAN", "Office-Guest", "Lab" }, found.Select(a => a.SSID));
+            Assert.Equal("0012ab34cd58", found[2].BSSID);
         }
 
         [Fact]
