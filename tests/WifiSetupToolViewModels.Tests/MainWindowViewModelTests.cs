@@ -60,12 +60,17 @@ namespace WifiSetupToolViewModels.Tests
         [Theory]
         [InlineData("7F000002", true, "127.0.0.2")]
         [InlineData("7F0000", false, "127.0.0")]
+        [InlineData("", false, "")]
         public void DeviceAddressIsReadFromItsHexForm(string hex, bool valid, string address)
         {
             IPAddressUtility utility = new IPAddressUtility(NetworkModeVM());
 
-            Assert.Equal(valid, utility.IsIPAddressValidChecking(hex));
-            Assert.Equal(address, utility.DeviceIPAddress);
+            // a second check reads only its own answer
+            for (int check = 0; check < 2; check++)
+            {
+                Assert.Equal(valid, utility.IsIPAddressValidChecking(hex));
+                Assert.Equal(address, utility.DeviceIPAddress);
+            }
         }
 
         [Theory]

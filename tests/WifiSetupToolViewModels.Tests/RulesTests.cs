@@ -16,6 +16,7 @@ namespace WifiSetupToolViewModels.Tests
         [InlineData("ghijkl", false)]
         [InlineData("0123456789", true)]
         [InlineData("012345678", false)]
+        [InlineData("ghij\u00e9", false)]
         public void WEPKeyIsFiveOrThirteenCharactersOrTenOrTwentySixHexDigits(string key, bool valid)
         {
             Assert.Equal(valid, new InputValidators().WEPValidator(key));
@@ -24,6 +25,7 @@ namespace WifiSetupToolViewModels.Tests
         [Theory]
         [InlineData("password", true)]
         [InlineData("passwor", false)]
+        [InlineData("p\u00e4ssword", false)]
         [InlineData("0000000000000000000000000000000000000000000000000000000000000000", true)]
         [InlineData("00000000000000000000000000000000000000000000000000000000000000000", false)]
         public void PreSharedKeyIsEightToSixtyThreeCharactersOrSixtyFourHexDigits(string key, bool valid)

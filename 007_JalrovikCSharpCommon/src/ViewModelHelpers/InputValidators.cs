@@ -94,7 +94,7 @@ namespace Jalrovik.CSharp.Common.ViewModelHelpers
                 this.Format = 0;
             }
 
-            return (this.WEPKeyLengthChecker(s));
+            return (this.IsMatchASCII(s) && this.WEPKeyLengthChecker(s));
         }
 
         public bool PresharedKeyValidator(string s)
@@ -112,7 +112,7 @@ namespace Jalrovik.CSharp.Common.ViewModelHelpers
                 this.Format = 0;
             }
 
-            return (PresharedKeyLengthChecker(s));
+            return (this.IsMatchASCII(s) && PresharedKeyLengthChecker(s));
         }
    }
 }

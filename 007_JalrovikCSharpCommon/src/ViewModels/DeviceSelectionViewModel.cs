@@ -34,6 +34,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         private DeviceController deviceController;
         private Boolean changingScreen;
         private int ctr = 0;
+        private DispatcherTimer dispatcherTimer;
 
         private ListSortDirection sortDirection;
         private String deviceFilter;
@@ -72,7 +73,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Thread discovererThread = new Thread(Discover);
             discovererThread.Start();
 
-            DispatcherTimer dispatcherTimer = new DispatcherTimer();
+            dispatcherTimer = new DispatcherTimer();
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             dispatcherTimer.Interval = new TimeSpan(0, 0, 0, 0, 50);
             dispatcherTimer.Start();
@@ -84,6 +85,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             previousSelectedDevice = mainVM.TargetDevice;
             ScreenReady = true;
             changingScreen = false;
+            dispatcherTimer.Start();
         }
 
         public string DeviceFilter
@@ -224,6 +226,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             mainVM.TargetDevice = TargetDevice;
             StopDiscovery();
+            dispatcherTimer.Stop();
             mainVM.HideLoadingScreen();
             mainVM.ChangeViewModel(new DeviceUserLoginViewModel(mainVM, TargetDevice, isEasy));
         }
@@ -232,13 +235,15 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             changingScreen = true;
             StopDiscovery();
+            dispatcherTimer.Stop();
             mainVM.GoBack();
         }
 
         public void StopDiscovery()
         {
-            discoverer.Cancel();
             IsCancel = true;
+            if (discoverer != null)
+                discoverer.Cancel();
         }
 
         public void Discover()
@@ -246,6 +251,10 @@ namespace Jalrovik.CSharp.Common.ViewModels
             discoverer = new Discoverer(mainVM.Parameters);
             discoverer.AgentFound += new EventHandler<FoundEventArgs>(OnAgentFound);
             discoverer.DiscoverComplete += new Discoverer.ChangedEventHandler(OnDiscoverComplete);
+
+            // stopped before the discovery was set up
+            if (IsCancel)
+                discoverer.Cancel();
         }
 
         public void SetWifiDevices(ObservableCollection<Device> wifiDevices)

@@ -83,7 +83,7 @@ namespace WifiSetupToolViewModels.ViewModelHelpers
                 {
                     ;
                 }
-                while (!thr.IsAlive);
+                while (thr.ThreadState == ThreadState.Unstarted);
                 Thread.Sleep(1);
                 // blocks the current thread until the started thread terminates
                 thr.Join();
@@ -119,6 +119,8 @@ namespace WifiSetupToolViewModels.ViewModelHelpers
         public bool IsIPAddressValidChecking(string IPAddress)
         {
             IEnumerable<string> stringIPAddress = Split(IPAddress, 2);
+            deviceIPAddress = string.Empty;
+            ipList.Clear();
 
             foreach (string letter in stringIPAddress)
             {
@@ -127,7 +129,7 @@ namespace WifiSetupToolViewModels.ViewModelHelpers
             }
 
             // Remove extra "." at the end of string after hexString conversion
-            deviceIPAddress = deviceIPAddress.Remove(deviceIPAddress.Length - 1, 1);
+            deviceIPAddress = deviceIPAddress.TrimEnd('.');
 
             isIPAddressValid = IsAValidIPv4Address(deviceIPAddress);
             Log.Debug("IP Address: " + deviceIPAddress);
