@@ -134,7 +134,6 @@ namespace Jalrovik.CounterTool
             try
             {
                 logger.Info("Culture Language: " + ApplicationData.CultureLanguage);
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(ApplicationData.CultureLanguage);
                 if (ApplicationData.ConnectionMode == ApplicationData.Connection.USB)
                 {
                     deviceController = new USBDeviceController();
@@ -144,6 +143,7 @@ namespace Jalrovik.CounterTool
                 {
                     networkDeviceController = new NetworkDeviceController();
                 }
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(ApplicationData.CultureLanguage);
             }
             catch (Exception)
             {
@@ -379,6 +379,12 @@ namespace Jalrovik.CounterTool
                 networkDeviceController.HandleNewDeviceEvent(); //basically it just runs to have its event to execute the next piece of code.
 
                 printCount = networkDeviceController.GetPrintCount();
+
+                if (printCount < 0)
+                {
+                    return false;
+                }
+
                 tempCount = networkDeviceController.GetScanCount();
 
                 if (tempCount != "")
@@ -401,7 +407,7 @@ namespace Jalrovik.CounterTool
             if (isOnline == true)
             {
                 SetDeviceType();
-                GetDeviceCounters();
+                isOnline = GetDeviceCounters();
             }
             logger.Debug("Counters Retrieved");
         }
@@ -414,8 +420,7 @@ namespace Jalrovik.CounterTool
             {
                 using (WaitingForm Wf = new WaitingForm(RetrieveAllCounters))
                 {
-                    Wf.ShowDialog();
-                    success = true;
+                    success = Wf.ShowDialog() == DialogResult.OK && isOnline;
                 }
             }
             catch (Exception e)
@@ -649,7 +654,7 @@ namespace Jalrovik.CounterTool
 
         public void ManualSendFileToServer()
         {
-            sendError = false;
+            sendError = true;
             ExportFileWithoutMessage();
 
             CounterMonitorSettingsData settingsData = new CounterMonitorSettingsData();
@@ -793,6 +798,7 @@ namespace Jalrovik.CounterTool
         private string ExportFileWithoutMessage()
         {
             exportError = false;
+            fileName = null;
             logger.Info("########## Starting ExportFileWithoutMessage ##########");
 
             if (ApplicationData.ConnectionMode == ApplicationData.Connection.USB)
@@ -958,7 +964,11 @@ namespace Jalrovik.CounterTool
             StringBuilder sb = new StringBuilder();
             foreach (var ipAddress in ipAddresses)
             {
-                sb.Append(ipAddress);
+                sb.Clear().Append(ipAddress);
+                if (ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                {
+                    break;
+                }
             }
             logger.Info("CounterMainForm: We have resolved the hostname ("+ hostname + ") into an IPv4 address --- > " + sb.ToString());
             return sb.ToString();

@@ -36,13 +36,14 @@ namespace CounterTool.Tests
         }
 
         [Theory]
-        [InlineData("127.0.0.2")]
-        [InlineData("127.0.0.2_1")]
-        public void Start_ShowsStatusSerialAndCountersOfThePrinter(string portName)
+        [InlineData("en", "127.0.0.2")]
+        [InlineData("en", "127.0.0.2_1")]
+        [InlineData("xx", "127.0.0.2")]
+        public void Start_ShowsStatusSerialAndCountersOfThePrinter(string culture, string portName)
         {
             Ui.Run(() =>
             {
-                using (CounterMainForm form = ShowMainForm(new[] { "en", "Jalrovik MA2000 GX", portName, "Jalrovik MA2000 GX" }))
+                using (CounterMainForm form = ShowMainForm(new[] { culture, "Jalrovik MA2000 GX", portName, "Jalrovik MA2000 GX" }))
                 {
                     Assert.Equal("127.0.0.2", ApplicationData.DeviceIP);
                     Assert.Equal("Ready", Ui.Find<Label>(form, "lbl_deviceStatus").Text);
@@ -118,9 +119,10 @@ namespace CounterTool.Tests
         }
 
         [Theory]
-        [InlineData("scan-secret", "The counter file was sent to the server.", "event_log_success_result")]
-        [InlineData("wrong", "The counter file could not be sent to the server.", "event_log_error_result")]
-        public void Send_PutsTheCounterFileIntoTheShareOnlyWithTheRightAccount(string password, string message, string result)
+        [InlineData("scan-secret", "The counter file was sent to the server.", "event_log_success_result", false)]
+        [InlineData("wrong", "The counter file could not be sent to the server.", "event_log_error_result", false)]
+        [InlineData("scan-secret", "The counter file could not be sent to the server.", "event_log_error_result", true)]
+        public void Send_PutsTheCounterFileIntoTheShareOnlyWithTheRightAccount(string password, string message, string result, bool settingsGone)
         {
             CounterMonitorSettingsData settings = NewSettings(FileFormat.CSV);
             settings.ServerSettings.Password = password;
@@ -130,6 +132,10 @@ namespace CounterTool.Tests
             {
                 using (CounterMainForm form = ShowMainForm())
                 {
+                    if (settingsGone)
+                    {
+                        File.Delete(SettingsPath);
+                    }
                     Ui.Click(form, "btn_send");
                     file = Ui.Get<string>(form, "fileName");
                 }

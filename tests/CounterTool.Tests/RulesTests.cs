@@ -1,10 +1,12 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Windows.Forms;
 using Jalrovik.CoreServices.Common;
 using Jalrovik.CounterFileSending.Controller;
 using Jalrovik.CounterFileSending.Scheduler;
 using Jalrovik.CounterFileSending.ValueObjects;
+using Jalrovik.CounterTool.Gui;
 using Jalrovik.Device.Controller.DeviceController;
 using Xunit;
 
@@ -90,6 +92,20 @@ namespace CounterTool.Tests
             Assert.Null(usb.GetScanCount());
             ApplicationData.IsPrinterModel = true;
             Assert.Equal(string.Empty, usb.GetScanCount());
+        }
+
+        [Fact]
+        public void WaitingForm_WorkThatFails_DoesNotEndTheDialogWithOK()
+        {
+            DialogResult result = DialogResult.None;
+            Ui.Run(() =>
+            {
+                using (WaitingForm waiting = new WaitingForm(() => { throw new IOException(); }))
+                {
+                    result = waiting.ShowDialog();
+                }
+            });
+            Assert.NotEqual(DialogResult.OK, result);
         }
     }
 }

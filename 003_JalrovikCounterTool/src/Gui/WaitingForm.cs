@@ -45,8 +45,12 @@ namespace Jalrovik.CounterTool.Gui
 
                 Task.Factory.StartNew(Worker).ContinueWith(t =>
                 {
+                    if (t.IsFaulted)
+                    {
+                        logger.Error("Exception Worker: " + t.Exception.InnerException.Message);
+                    }
                     t.Dispose();
-                    DialogResult = DialogResult.OK;
+                    DialogResult = t.IsFaulted ? DialogResult.Abort : DialogResult.OK;
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             catch (Exception ex)
