@@ -107,5 +107,12 @@ namespace CounterTool.Tests
             });
             Assert.NotEqual(DialogResult.OK, result);
         }
+
+        [Fact]
+        public void LoginLdap_WithAnEmptyPassword_IsRefused()
+        {
+            UserValue user = new UserValue { Hostname = "127.0.0.1", Port = "3389", UserDN = "cn=admin,dc=jalrovik,dc=test", Password = "", Searchbase = "dc=jalrovik,dc=test" };
+            Assert.False(UserController.LoginLdap(ref user));
+        }
     }
 }

@@ -13,11 +13,15 @@ namespace Jalrovik.CounterFileSending.Controller
 
         /// <summary>
         /// Binds as user.UserDN with user.Password on LDAP://Hostname:Port/Searchbase and searches the search base;
-        /// true only when both succeed.
+        /// true only when both succeed. An empty password is refused: its bind would be anonymous.
         /// </summary>
         public static bool LoginLdap(ref UserValue user)
         {
             string path = "LDAP://" + user.Hostname + ":" + user.Port + "/" + user.Searchbase;
+            if (string.IsNullOrEmpty(user.Password))
+            {
+                return false;
+            }
             try
             {
                 using (DirectoryEntry entry = new DirectoryEntry(path, user.UserDN, user.Password, AuthenticationTypes.None))
