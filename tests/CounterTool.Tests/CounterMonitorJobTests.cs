@@ -419,5 +419,24 @@ namespace CounterTool.Tests
             Assert.Contains("Counter file format:|CSV|XML", details);
             Assert.Contains("Sending interval:|Daily|Weekly", details);
         }
+
+        [Fact]
+        public void EventLog_Refresh_ListsTheEventsRecordedSinceItOpened()
+        {
+            string[] rows = null;
+            Ui.Run(() =>
+            {
+                using (EventLogs eventLogs = new EventLogs())
+                {
+                    eventLogs.Show();
+                    DataController.LogEventRecord(new LogEvent { DateAndTime = "2025/01/01 10:00:00", Type = LogEvent.EventType.MANUAL_SEND, History = 6, Result = 9 });
+                    Ui.Click(eventLogs, "btn_Refresh");
+                    rows = Ui.Find<DataGridView>(eventLogs, "dataGridViewEventLog").Rows.Cast<DataGridViewRow>()
+                        .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+                }
+            });
+
+            Assert.Equal(new[] { "Manual sending|2025/01/01 10:00:00|Error" }, rows);
+        }
     }
 }

@@ -114,7 +114,7 @@ namespace Jalrovik.CounterTool.Gui
 
     private void btn_Refresh_Click(object sender, EventArgs e)
     {
-      using (var waitingForm = new WaitingForm(Opened))
+      using (var waitingForm = new WaitingForm(InitializeGridView))
       {
         waitingForm.ShowDialog(this);
       }     
@@ -149,9 +149,9 @@ namespace Jalrovik.CounterTool.Gui
         {
           var p = new Point(Cursor.Position.X + 1, Cursor.Position.Y);
 
-          var workingArea = Screen.GetWorkingArea(this);
-          var remainingSpaceX = workingArea.Width - Cursor.Position.X;
-          var remainingSpaceY = workingArea.Height - Cursor.Position.Y;
+          var workingArea = Screen.GetWorkingArea(Cursor.Position);
+          var remainingSpaceX = workingArea.Right - Cursor.Position.X;
+          var remainingSpaceY = workingArea.Bottom - Cursor.Position.Y;
 
           if (remainingSpaceX <= this.contextMenuStripView.Size.Width)
           {
