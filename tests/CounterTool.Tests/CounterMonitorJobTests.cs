@@ -293,6 +293,36 @@ namespace CounterTool.Tests
             Assert.Equal(SendingInterval.WEEKLY, logEvent.LogEventDetails.NewLogEvent.SendingInterval);
         }
 
+        [Fact]
+        public void UserSchedule_SettingsFileInUseOrUnreadable_SaysSoAndSavesOnTheNextOK()
+        {
+            SaveSettings(NewSettings(FileFormat.CSV));
+            List<string> messages = Ui.Run(() =>
+            {
+                using (SettingsMainForm settings = new SettingsMainForm(false))
+                {
+                    settings.Show();
+                    ComboBox interval = Ui.Find<ComboBox>(settings, "cmb_sendingInterval");
+                    interval.SelectedIndex = (int)SendingInterval.WEEKLY;
+                    using (new FileStream(SettingsPath, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        Ui.Click(settings, "btn_ok");
+                    }
+                    File.WriteAllText(SettingsPath, "not xml");
+                    interval.SelectedIndex = (int)SendingInterval.MONTHLY;
+                    Ui.Click(settings, "btn_ok");
+                    SaveSettings(NewSettings(FileFormat.CSV));
+                    interval.SelectedIndex = (int)SendingInterval.WEEKLY;
+                    Ui.Click(settings, "btn_ok");
+                }
+            });
+
+            Assert.Equal(new[] { "Some settings are missing or invalid.", "Some settings are missing or invalid.", "The settings were saved." }, messages);
+            CounterMonitorSettingsData saved = null;
+            Assert.True(DataController.LoadData(ref saved, SettingsPath));
+            Assert.Equal(SendingInterval.WEEKLY, saved.GeneralSettingsSchedulingValue.SendingInterval);
+        }
+
         [Theory]
         [InlineData("counters", "The server folder was reached.", "The settings were saved.", "event_log_success_result")]
         [InlineData("missing", "The server folder could not be reached.", "The server folder could not be reached.", "event_log_error_result")]

@@ -30,6 +30,8 @@ namespace Jalrovik.CounterTool.Gui
         private static GeneralSettingsSchedulingValue newGeneralSettings;
         private static ServerSettingsData oldServerSettings;
 
+        private static readonly log4net.ILog logger = log4net.LogManager.GetLogger("cntrMntr.log");
+
         #endregion
 
         #region Attributes
@@ -196,7 +198,7 @@ namespace Jalrovik.CounterTool.Gui
         */
         private void btn_ok_Click(object sender, EventArgs e)
         {
-            change = false;
+            change = isError = false;
 
             if (isAdmin)
             {
@@ -357,9 +359,32 @@ namespace Jalrovik.CounterTool.Gui
                         change = true;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     isError = true;
+                    logger.Error("SettingsMainForm.SaveUserDataSettings: " + ex.Message);
+
+                    if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
+                    {
+                        MessageBox.Show(resmgr.GetString("error_invalid_data"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+                    }
+                    else
+                    {
+                        MessageBox.Show(resmgr.GetString("error_invalid_data"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
+                }
+            }
+            else
+            {
+                logger.Error("SettingsMainForm.SaveUserDataSettings: the settings file could not be read");
+
+                if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
+                {
+                    MessageBox.Show(resmgr.GetString("error_invalid_data"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+                }
+                else
+                {
+                    MessageBox.Show(resmgr.GetString("error_invalid_data"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
@@ -404,7 +429,7 @@ namespace Jalrovik.CounterTool.Gui
 
                             change = true;
                         }
-                        else if (oldServerSettings != null && !oldServerSettings.ToString().Equals(settingsData.ServerSettings.ToString()))
+                        else if (oldServerSettings == null || !oldServerSettings.ToString().Equals(settingsData.ServerSettings.ToString()))
                         {
                             string fileData = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
                             DataController.SaveData(settingsData, fileData);
