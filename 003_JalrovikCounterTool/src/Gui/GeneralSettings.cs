@@ -23,6 +23,7 @@ namespace Jalrovik.CounterTool.Gui
 
     int[] valueList = new int[3];
     SettingsMainForm main = new SettingsMainForm();
+    private static readonly log4net.ILog logger = log4net.LogManager.GetLogger("cntrMntr.log");
 
     private System.ComponentModel.IContainer components;
     private Panel panel1;
@@ -153,7 +154,19 @@ namespace Jalrovik.CounterTool.Gui
           EventLogsForm.ShowDialog();
         }
       }
-      catch (Exception) { }
+      catch (Exception ex)
+      {
+        logger.Error("GeneralSettings.btn_view_Click: " + ex.Message);
+
+        if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
+        {
+          MessageBox.Show(resmgr.GetString("error_event_log"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+        }
+        else
+        {
+          MessageBox.Show(resmgr.GetString("error_event_log"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+      }
     }
 
     public void EnableDisableSendSettings(bool time, bool day, bool date)

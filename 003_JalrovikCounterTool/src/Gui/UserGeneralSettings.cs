@@ -23,6 +23,7 @@ namespace Jalrovik.CounterTool.Gui
         private CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
         private bool loaded = false;
         private SettingsMainForm main = new SettingsMainForm();
+        private static readonly ILog logger = LogManager.GetLogger("cntrMntr.log");
 
         public GeneralSettingsSchedulingValue GeneralSettingsValue
         {
@@ -167,8 +168,18 @@ namespace Jalrovik.CounterTool.Gui
                     browse.ShowDialog();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                logger.Error("UserGeneralSettings.btn_import_Click: " + ex.Message);
+
+                if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
+                {
+                    MessageBox.Show(resmgr.GetString("error_import_config"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
+                }
+                else
+                {
+                    MessageBox.Show(resmgr.GetString("error_import_config"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
         public void EnableDisableOkButton()
