@@ -22,7 +22,7 @@ namespace Jalrovik.CounterTool.Gui
     CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
 
     int[] valueList = new int[3];
-    SettingsMainForm main = new SettingsMainForm();
+    SettingsMainForm main;
     private static readonly log4net.ILog logger = log4net.LogManager.GetLogger("cntrMntr.log");
 
     private System.ComponentModel.IContainer components;

@@ -25,7 +25,7 @@ namespace Jalrovik.CounterTool.Gui
         public bool isConnected;
         public bool testedConnection = false;
         private SendFileController sfc = new SendFileController();
-        SettingsMainForm main = new SettingsMainForm();
+        SettingsMainForm main;
 
         public PictureBox PictureBox_IP
         {
@@ -268,7 +268,7 @@ namespace Jalrovik.CounterTool.Gui
                     if (folderDialog.ShowDialog() == DialogResult.OK)
                     {
                         folderPath = folderDialog.SelectedPath;
-                        str = GetFolder(folderPath);
+                        str = string.Join("\\", folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
                         isDone = true; 
                     }
 
@@ -358,7 +358,8 @@ namespace Jalrovik.CounterTool.Gui
 
         public void EnableDisableOkButton()
         {
-            this.main.EnableDisableOkButton();
+            // main is null while the constructor loads the saved values, which change nothing.
+            this.main?.EnableDisableOkButton();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Jalrovik.CounterTool.Gui
         private GeneralSettingsSchedulingValue generalSettingsValue = new GeneralSettingsSchedulingValue();
         private CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
         private bool loaded = false;
-        private SettingsMainForm main = new SettingsMainForm();
+        private SettingsMainForm main;
         private static readonly ILog logger = LogManager.GetLogger("cntrMntr.log");
 
         public GeneralSettingsSchedulingValue GeneralSettingsValue
