@@ -196,10 +196,12 @@ namespace Jalrovik.CounterTool.Gui
         {
             this.Hide();
 
-            SettingsMainForm adminMainForm = new SettingsMainForm(false);
-            adminMainForm.Owner = this;
-            adminMainForm.FormBorderStyle = FormBorderStyle.FixedDialog;
-            adminMainForm.ShowDialog(this);
+            using (SettingsMainForm adminMainForm = new SettingsMainForm(false))
+            {
+                adminMainForm.Owner = this;
+                adminMainForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+                adminMainForm.ShowDialog(this);
+            }
             this.Close();
         }
         public void RefreshMainForm()
@@ -229,14 +231,16 @@ namespace Jalrovik.CounterTool.Gui
 
         private void btn_browse_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = resmgr.GetString("label_configfiletype");
-            openFileDialog.FilterIndex = 1;
-            openFileDialog.Multiselect = false;
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog openFileDialog = new OpenFileDialog())
             {
-                fileName = openFileDialog.FileName;
-                this.inpt_browse_file.Text = fileName;
+                openFileDialog.Filter = resmgr.GetString("label_configfiletype");
+                openFileDialog.FilterIndex = 1;
+                openFileDialog.Multiselect = false;
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    fileName = openFileDialog.FileName;
+                    this.inpt_browse_file.Text = fileName;
+                }
             }
         }
 

@@ -49,15 +49,17 @@ namespace Jalrovik.CounterTool.Gui.Settings
 
         private void btn_browse_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = resmgr.GetString("label_configfiletype");
-            openFileDialog.FilterIndex = 1;
-            openFileDialog.Multiselect = false;
-
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            using (OpenFileDialog openFileDialog = new OpenFileDialog())
             {
-                fileName = openFileDialog.FileName;
-                inpt_browse_file.Text = fileName;
+                openFileDialog.Filter = resmgr.GetString("label_configfiletype");
+                openFileDialog.FilterIndex = 1;
+                openFileDialog.Multiselect = false;
+
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    fileName = openFileDialog.FileName;
+                    inpt_browse_file.Text = fileName;
+                }
             }
         }
 
@@ -136,10 +138,12 @@ namespace Jalrovik.CounterTool.Gui.Settings
                         CloseOpenedForms(typeof(UserBrowseForm).Name);
                         CloseOpenedForms(typeof(SettingsMainForm).Name);
                         CloseOpenedForms(typeof(UserGeneralSettings).Name);
-                        var settingsMainDialog = new SettingsMainForm(false);
-                        settingsMainDialog.Owner = ParentForm;
-                        settingsMainDialog.FormBorderStyle = FormBorderStyle.FixedDialog;
-                        settingsMainDialog.ShowDialog();
+                        using (var settingsMainDialog = new SettingsMainForm(false))
+                        {
+                            settingsMainDialog.Owner = ParentForm;
+                            settingsMainDialog.FormBorderStyle = FormBorderStyle.FixedDialog;
+                            settingsMainDialog.ShowDialog();
+                        }
                     }
                     else
                     {
