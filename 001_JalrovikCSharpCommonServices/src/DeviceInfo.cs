@@ -208,7 +208,6 @@ namespace Jalrovik.CSharp.Common.Services
             this.worker = new BackgroundWorker();
             this.worker.DoWork += this.backgroundWorkerPrepare_DoWork;
             this.worker.RunWorkerCompleted += this.worker_RunWorkerCompleted;
-            this.worker.RunWorkerAsync();
 
             this.backgroundWorkerCancel = new BackgroundWorker();
             this.backgroundWorkerCancel.DoWork += this.backgroundWorkerCancel_DoWork;
@@ -217,6 +216,8 @@ namespace Jalrovik.CSharp.Common.Services
             this.timer = new System.Timers.Timer();
             this.timer.Elapsed += new System.Timers.ElapsedEventHandler(timer_tick);
             this.timer.Interval = 1000; // 1 second
+
+            this.worker.RunWorkerAsync();
         }
 
         #region ASYNCHRONOUS DISCOVERY
