@@ -119,8 +119,8 @@ namespace Jalrovik.CSharp.Common.Models
             this.networkAuthenticationText = networkAuthenticationText;
             this.encryptionText = encryptionText;
             TranslateUntranslatedStrings();
-            GetSecurityIntValue(this.networkAuthenticationText);
-            GetEncryptionIntValue(this.encryptionText);
+            SetSecurityFromText(this.networkAuthenticationText);
+            SetEncryptionFromText(this.encryptionText);
             this.rssi = rssi;
             wepKey = "";
             preSharedKey = "";
@@ -130,10 +130,10 @@ namespace Jalrovik.CSharp.Common.Models
         #region Private AccessPoints methods
 
         /// <summary>
-        /// Get the encoded int value for encryption string
+        /// Set the encryption from its text
         /// </summary>
         /// <param name="encryptionText">Encryption text.</param>
-        private void GetEncryptionIntValue(String encryptionText)
+        private void SetEncryptionFromText(String encryptionText)
         {
             if (encryptionText.Equals(Resources.ConfirmAccessPointsSettingsScreen_Encryption_WEP))
             {
@@ -153,18 +153,16 @@ namespace Jalrovik.CSharp.Common.Models
                 return;
             }
 
-            {
-                Encryption = Dot11CipherAlgorithm.None;
-            }
+            Encryption = Dot11CipherAlgorithm.None;
 
         }
 
 
         /// <summary>
-        /// Get the encoded int value for security string
+        /// Set the security from its text
         /// </summary>
         /// <param name="securityText">Network Authentication text.</param>
-        private void GetSecurityIntValue(String securityText)
+        private void SetSecurityFromText(String securityText)
         {
             if (securityText.Equals(Resources.ConfirmAccessPointsSettingsScreen_NetworkAuth_WPA2_WPA_PSK))
             {
@@ -304,7 +302,7 @@ namespace Jalrovik.CSharp.Common.Models
             }
         }
 
-        public int WepEncrptionIndex
+        public int WepEncryptionIndex
         {
             get
             {

@@ -15,7 +15,7 @@ namespace Jalrovik.CSharp.Common.Models
             this.ApplicationMode = Connection.NETWORK;
             this.DeviceName = string.Empty;
             this.ModelName = string.Empty;
-            this.DeviceIP = string.Empty; ;
+            this.DeviceIP = string.Empty;
         }
 
         //  Connection mode (Network or USB)

@@ -120,8 +120,7 @@ namespace Jalrovik.CSharp.Common.Models
         public const int SEARCHING = 0;
 
         // Please wait status.
-        public const int PLEASE_WAIT = 1
-            ;
+        public const int PLEASE_WAIT = 1;
 
         // Connecting status
         public const int CONNECTING = 2;

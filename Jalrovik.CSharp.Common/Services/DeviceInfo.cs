@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
@@ -25,42 +24,40 @@ namespace Jalrovik.CSharp.Common.Services
     {
         Hashtable targetInfo = null;
         SnmpAdaptor adaptor = null;
-        AdaptorFactory afinstance = AdaptorFactory.Instance;
-        private readonly String[] JalrovikPrinterMFP = { "1.3.6.1.2.1.43.5.1.1.3.1",
-                                                       "1.3.6.1.4.1.1347.42.5.1.1.29.1",
-                                                       "1.3.6.1.4.1.1347.43.5.1.1.1.1",
-                                                       "1.3.6.1.4.1.1347.43.5.1.1.36.1",
-                                                       "1.3.6.1.4.1.1347.43.5.4.1.5.1.1",
-                                                       "1.3.6.1.4.1.1347.43.5.1.1.28.1",
-                                                       "1.3.6.1.4.1.1347.40.43.1.1.1.1",
-                                                       "1.3.6.1.4.1.1347.40.44.1.1.1.1"
+        AdaptorFactory adaptorFactory = AdaptorFactory.Instance;
+        private readonly String[] JalrovikPrinterMFP = { OID.PrtGeneralReset,
+                                                       OID.BrandName,
+                                                       OID.ModelName,
+                                                       OID.AbsoluteModelName,
+                                                       OID.SystemFirmwareVersion,
+                                                       OID.SerialNumber,
+                                                       OID.WifiCapable1,
+                                                       OID.WifiCapable2
                                                     };
         public DeviceInfo(Hashtable targetInfo)
         {
             this.targetInfo = targetInfo;
-            this.adaptor = (SnmpAdaptor)afinstance.GetAdaptor("Snmp");
+            this.adaptor = (SnmpAdaptor)adaptorFactory.GetAdaptor("Snmp");
         }
         public string GetSerialNumber()
         {
-            return GetOIDValue("1.3.6.1.4.1.1347.43.5.1.1.28.1");
+            return GetOIDValue(OID.SerialNumber);
         }
 
         public string GetModelName()
         {
-            return GetOIDValue("1.3.6.1.4.1.1347.43.5.1.1.1.1");
+            return GetOIDValue(OID.ModelName);
         }
 
         public string GetHostName()
         {
-            return GetOIDValue("1.3.6.1.4.1.1347.40.10.1.1.5.1");
+            return GetOIDValue(OID.HostName);
         }
 
         private string GetOIDValue(String oid)
         {
-            Stopwatch snmpWatch = Stopwatch.StartNew();
             SnmpTarget snmpTarget = new SnmpTarget(this.targetInfo);
             SnmpData snmpData = this.adaptor.SendGet(snmpTarget, oid);
-            snmpWatch.Stop();
             return snmpData.ToValue(0).ToString();
         }
 
@@ -74,14 +71,13 @@ namespace Jalrovik.CSharp.Common.Services
         public bool IsActiveMFP()
         {
             bool deviceAvailable = true;
-            Stopwatch snmpWatch = Stopwatch.StartNew();
 
             SnmpTarget snmpTarget = new SnmpTarget(this.targetInfo);
             int currentRetryCount = snmpTarget.Retry;
-            SnmpData snmpData = null; ;
+            SnmpData snmpData = null;
             int index = 0;
             bool activeInterface = false;
-            string ifDescr = "1.3.6.1.2.1.2.2.1.2";
+            string ifDescr = OID.NetworkName;
 
             do
             {
@@ -90,12 +86,12 @@ namespace Jalrovik.CSharp.Common.Services
                 if (snmpData.ErrorStatus == 0 && snmpData.OpStatus == 0)
                 {
                     //check if machine is in elite mode                 
-                    SnmpData snmpDataxRCF = this.adaptor.SendGet(snmpTarget, "1.3.6.1.4.1.1347.40.38.1.1.1.1");
+                    SnmpData enhancedWSDData = this.adaptor.SendGet(snmpTarget, OID.EnhancedWSDEnable);
 
-                    if (snmpDataxRCF.ErrorStatus == 0 && snmpDataxRCF.OpStatus == 0)
+                    if (enhancedWSDData.ErrorStatus == 0 && enhancedWSDData.OpStatus == 0)
                     {
                         int value = 0;
-                        if (Int32.TryParse(snmpDataxRCF.ToValue(0).ToString(), out value))
+                        if (Int32.TryParse(enhancedWSDData.ToValue(0).ToString(), out value))
                         {
                             int trueValue = 4;
                             if (value == trueValue)
@@ -125,8 +121,6 @@ namespace Jalrovik.CSharp.Common.Services
                         index++;
                     } while (index < 5);
                 }
-
-                snmpWatch.Stop();
 
                 currentRetryCount--;
 
@@ -184,7 +178,7 @@ namespace Jalrovik.CSharp.Common.Services
 
         private readonly List<Hashtable> discoveries = new List<Hashtable>();
         private readonly List<String> discoveriesInProgress = new List<String>();
-        private readonly List<String> submittedAddresses = new List<String>();
+        private readonly List<String> submittedSerialNumbers = new List<String>();
         private readonly List<Hashtable> submittedTargets = new List<Hashtable>();
 
         private LoggerService Log;
@@ -306,14 +300,14 @@ namespace Jalrovik.CSharp.Common.Services
 
                             string sn = deviceInfo.GetSerialNumber();
 
-                            if (!(submittedAddresses.Contains(sn)) && deviceInfo.IsActiveMFP())
+                            if (!(submittedSerialNumbers.Contains(sn)) && deviceInfo.IsActiveMFP())
                             {
-                                submittedAddresses.Add(sn);
+                                submittedSerialNumbers.Add(sn);
                                 submittedTargets.Add(info);
 
                                 Log.Info("Found Wi-Fi Capable Jalrovik Device: " + ip);
 
-                                ping_Completed(ip, deviceInfo.GetModelName(), deviceInfo.GetHostName());
+                                OnAgentFound(ip, deviceInfo.GetModelName(), deviceInfo.GetHostName());
                             }
                         }
                     }
@@ -356,22 +350,22 @@ namespace Jalrovik.CSharp.Common.Services
         private void IPV4Local(Hashtable table)
         {
             NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
-            foreach (NetworkInterface inc in nics)
+            foreach (NetworkInterface nic in nics)
             {
-                Log.Info(string.Format("IPV4Local() NetworkInterface [Name {0}] [Description: {1}] [OperationalStatus: {2}] [NetworkInterfaceType: {3}]", inc.Name, inc.Description, inc.OperationalStatus.ToString(), inc.NetworkInterfaceType.ToString()));
+                Log.Info(string.Format("IPV4Local() NetworkInterface [Name {0}] [Description: {1}] [OperationalStatus: {2}] [NetworkInterfaceType: {3}]", nic.Name, nic.Description, nic.OperationalStatus.ToString(), nic.NetworkInterfaceType.ToString()));
 
-                if((inc.OperationalStatus != OperationalStatus.Up) || (inc.NetworkInterfaceType == NetworkInterfaceType.Loopback))
+                if((nic.OperationalStatus != OperationalStatus.Up) || (nic.NetworkInterfaceType == NetworkInterfaceType.Loopback))
                 {
-                    Log.Info(string.Format("IPV4Local() > NetworkInterface [Name {0}] is not active.", inc.Name));
+                    Log.Info(string.Format("IPV4Local() > NetworkInterface [Name {0}] is not active.", nic.Name));
                     continue;
                 }
 
-                UnicastIPAddressInformationCollection nic_address = inc.GetIPProperties().UnicastAddresses;
+                UnicastIPAddressInformationCollection nic_address = nic.GetIPProperties().UnicastAddresses;
                 foreach (UnicastIPAddressInformation uipi in nic_address)
                 {
                     if (uipi.Address.AddressFamily.Equals(System.Net.Sockets.AddressFamily.InterNetwork) && uipi.IPv4Mask != null)
                     {
-                        if ((inc.NetworkInterfaceType == NetworkInterfaceType.Loopback) && (uipi.IPv4Mask.Equals(IPAddress.Parse("255.0.0.0"))))
+                        if ((nic.NetworkInterfaceType == NetworkInterfaceType.Loopback) && (uipi.IPv4Mask.Equals(IPAddress.Parse("255.0.0.0"))))
                             continue;
 
                         Log.Info(string.Format("IPV4Local() UnicastIPAddress [Address: {0}] [IPv4Mask: {1}]", uipi.Address.ToString(),uipi.IPv4Mask.ToString()));
@@ -408,14 +402,14 @@ namespace Jalrovik.CSharp.Common.Services
             this.discoveries.Add(networkTable);
 
             NetworkInterface[] nics = NetworkInterface.GetAllNetworkInterfaces();
-            foreach (NetworkInterface inc in nics)
+            foreach (NetworkInterface nic in nics)
             {
                 try
                 {
-                    if (inc.NetworkInterfaceType != NetworkInterfaceType.Ethernet)
+                    if (nic.NetworkInterfaceType != NetworkInterfaceType.Ethernet)
                         continue;
 
-                    int index = inc.GetIPProperties().GetIPv6Properties().Index;
+                    int index = nic.GetIPProperties().GetIPv6Properties().Index;
 
                     Log.Info("IPv6Local() index " + index.ToString());
 
@@ -504,7 +498,7 @@ namespace Jalrovik.CSharp.Common.Services
         }
 
 
-        public bool IsDeviceAvailable(String ip, ref DeviceInfo op)
+        public bool IsDeviceAvailable(String ip, ref DeviceInfo deviceInfo)
         {
             Hashtable target = null;
 
@@ -519,11 +513,11 @@ namespace Jalrovik.CSharp.Common.Services
                 }
             }
 
-            op = new DeviceInfo(target);
+            deviceInfo = new DeviceInfo(target);
 
-            return op.IsActiveMFP();
+            return deviceInfo.IsActiveMFP();
         }
-        public void ping_Completed(String ip, String modelname, String hostname)
+        public void OnAgentFound(String ip, String modelname, String hostname)
         {
             this.AgentFound(this, new FoundEventArgs(ip, modelname, hostname));
         }
@@ -533,15 +527,15 @@ namespace Jalrovik.CSharp.Common.Services
             this.elapsedTime++;
 
             // if all parallel discoveries are completed --> stop
-            bool allComplete = false;
+            bool anyActive = false;
 
             foreach (String id in this.discoveriesInProgress)
             {
                 if (this.discovery.IsDiscoveryActive(id))
-                    allComplete = true;
+                    anyActive = true;
             }
 
-            if (allComplete == false)
+            if (anyActive == false)
                 this.Cancel();
         }
 

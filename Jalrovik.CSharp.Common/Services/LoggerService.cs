@@ -9,7 +9,7 @@ namespace Jalrovik.CSharp.Common.Services
 
         public LoggerService(Type type)
         {
-            log = LogManager.GetLogger((System.Type)type);
+            log = LogManager.GetLogger(type);
         }
 
         public void Error(Object msg)

@@ -162,7 +162,7 @@ namespace Jalrovik.CSharp.Common.Services
                 request.ssid = accessPoint.SSID;
                 request.bssid = accessPoint.BSSID;
                 request.security = GetSecurityType(accessPoint);
-                request.wep_key_index = accessPoint.WepEncrptionIndex;
+                request.wep_key_index = accessPoint.WepEncryptionIndex;
                 request.wep_key = accessPoint.WEPKey;
                 request.pre_shared_key = accessPoint.PreSharedKey;
 

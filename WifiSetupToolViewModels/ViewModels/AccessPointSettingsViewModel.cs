@@ -329,7 +329,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             settings.EncryptionIndex = securityCode;
             settings.Security = securityCode == 4 ? Wlan.Dot11AuthAlgorithm.RSNA_PSK : (securityCode >= 2 ? Wlan.Dot11AuthAlgorithm.WPAPSK : Wlan.Dot11AuthAlgorithm.Open80211);
             settings.Encryption = securityCode == 0 ? Wlan.Dot11CipherAlgorithm.None : (securityCode == 1 ? Wlan.Dot11CipherAlgorithm.WEP : (securityCode == 3 ? Wlan.Dot11CipherAlgorithm.TKIP : Wlan.Dot11CipherAlgorithm.CCMP));
-            settings.WepEncrptionIndex = IsWEPEnabled ? WEPKeyIndex - 1 : 0;
+            settings.WepEncryptionIndex = IsWEPEnabled ? WEPKeyIndex - 1 : 0;
             settings.WEPKey = IsWEPEnabled ? WEPKey : string.Empty;
             settings.PreSharedKey = IsPreSharedKeyEnabled ? PreSharedKey : string.Empty;
 
@@ -386,7 +386,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 { OID.SetAccessPointSSID, settings.SSID, "1" },
                 { OID.SetAccessPointSecurity, settings.EncryptionIndex.ToString(), "0" },
                 { OID.SetAccessPointBSSID, bssid, "0" },
-                { OID.SetAccessPointWEPKeyIndex, settings.WepEncrptionIndex.ToString(), "0" },
+                { OID.SetAccessPointWEPKeyIndex, settings.WepEncryptionIndex.ToString(), "0" },
                 { OID.SetAccessPointWEPKey, settings.WEPKey, "1" },
                 { OID.SetAccessPointPreSharedKey, settings.PreSharedKey, "1" }
             };
