@@ -80,7 +80,7 @@ namespace Jalrovik.CounterTool
 
             SetDeviceInfo();
             settingsConfigured = DataController.CheckFileSettingsExist(); // Check if there's a settings file
-            ProcessUi(settingsConfigured);
+            UpdateSettingsWarning(settingsConfigured);
 
             // Wait for 2sec before startting scheduler. 
             // For performance upgrade. If the system access counter monitor while it is still exporting, it will cause a system error.
@@ -199,7 +199,7 @@ namespace Jalrovik.CounterTool
             lvGroup = new ListViewGroup("FunctionHeader", resmgr.GetString("function_group")); //for counter info tab "Function"
         }
 
-        private void ProcessUi(bool settingsConfigured)
+        private void UpdateSettingsWarning(bool settingsConfigured)
         {
             if (settingsConfigured)
                 picBox_warning.Visible = false; // hide warning icon
@@ -347,7 +347,7 @@ namespace Jalrovik.CounterTool
         private bool GetDeviceCounters()
         {
             logger.Debug("GetDeviceCounters() Method CALLED");
-            string tempCount = "";
+            string scanCountText = "";
 
             if (ApplicationData.ConnectionMode == ApplicationData.Connection.USB)
             {
@@ -359,15 +359,15 @@ namespace Jalrovik.CounterTool
                     return false;
                 }
 
-                tempCount = deviceController.GetScanCount();
+                scanCountText = deviceController.GetScanCount();
 
-                if ((tempCount != "") && (tempCount != null))
+                if ((scanCountText != "") && (scanCountText != null))
                 {
-                    scanCount = Int32.Parse(tempCount);
+                    scanCount = Int32.Parse(scanCountText);
                     logger.Debug("CounterMainForm: ScanCount - " + scanCount.ToString());
                     ApplicationData.IsPrinterModel = false;
                 }
-                else if (tempCount == null)
+                else if (scanCountText == null)
                 {
                     //sometimes it will throw an exception, which means the scanCount not set.
                     logger.Debug("CounterMainForm: ScanCount Not Retrieved");
@@ -385,11 +385,11 @@ namespace Jalrovik.CounterTool
                     return false;
                 }
 
-                tempCount = networkDeviceController.GetScanCount();
+                scanCountText = networkDeviceController.GetScanCount();
 
-                if (tempCount != "")
+                if (scanCountText != "")
                 {
-                    scanCount = Int32.Parse(tempCount);
+                    scanCount = Int32.Parse(scanCountText);
                     logger.Debug("CounterMainForm: ScanCount - " + scanCount.ToString());
                     ApplicationData.IsPrinterModel = false;
                 }
@@ -504,12 +504,9 @@ namespace Jalrovik.CounterTool
 
         private string GetVersion()
         {
-            string retVersion = null;
             FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
             logger.Info("Counter Monitor version: " + versionInfo.ProductVersion);
-            retVersion = "v" + versionInfo.ProductVersion;
-
-            return retVersion;
+            return "v" + versionInfo.ProductVersion;
         }
 
         #region Form's close event
@@ -760,7 +757,7 @@ namespace Jalrovik.CounterTool
             logger.Info("########## Starting Export ##########");
             isOnline = GetDeviceStatus(true);
             SetDeviceInfo();
-            int index = 1;
+            FileFormat fileFormat = FileFormat.CSV;
 
             if (isOnline == true)
             {
@@ -771,12 +768,12 @@ namespace Jalrovik.CounterTool
                     CounterMonitorSettingsData settingsData = new CounterMonitorSettingsData();
 
                     if (DataController.LoadData<CounterMonitorSettingsData>(ref settingsData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
-                        index = (int)settingsData.GeneralSettingsSchedulingValue.CounterFileFormat;
+                        fileFormat = settingsData.GeneralSettingsSchedulingValue.CounterFileFormat;
 
                 }
 
                 exportController = new ExportController("CSV");
-                if (index == 0)
+                if (fileFormat == FileFormat.XML)
                     exportController = new ExportController("XML");
 
                 try
@@ -814,7 +811,7 @@ namespace Jalrovik.CounterTool
                 isOnline = false;
 
             SetDeviceInfo();
-            int index = 1;
+            FileFormat fileFormat = FileFormat.CSV;
 
             if (isOnline == true)
             {
@@ -825,12 +822,12 @@ namespace Jalrovik.CounterTool
                     CounterMonitorSettingsData settingsData = new CounterMonitorSettingsData();
 
                     if (DataController.LoadData<CounterMonitorSettingsData>(ref settingsData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
-                        index = (int)settingsData.GeneralSettingsSchedulingValue.CounterFileFormat;
+                        fileFormat = settingsData.GeneralSettingsSchedulingValue.CounterFileFormat;
 
                 }
 
                 exportController = new ExportController("CSV");
-                if (index == 0)
+                if (fileFormat == FileFormat.XML)
                     exportController = new ExportController("XML");
 
                 try
@@ -943,11 +940,9 @@ namespace Jalrovik.CounterTool
         //For language preloader//
         private static void InstallFont()
         {
-            string fontDirectory = Application.StartupPath + @"\font\NotoSans-Bold.ttf";
-            logger.Info("fontDirectory: " + fontDirectory);
-            AddFontResource(fontDirectory);
-            int lastWin32Error = Marshal.GetLastWin32Error();
-            
+            string fontPath = Application.StartupPath + @"\font\NotoSans-Bold.ttf";
+            logger.Info("fontDirectory: " + fontPath);
+            AddFontResource(fontPath);
         }
         [DllImport("gdi32.dll", EntryPoint = "AddFontResourceW", SetLastError = true)]
         public static extern int AddFontResource([In][MarshalAs(UnmanagedType.LPWStr)] string lpFileName);

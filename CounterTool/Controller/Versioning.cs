@@ -28,7 +28,7 @@ namespace Jalrovik.CounterTool.Controller
         {
             try
             {
-                string version = resmgr.GetString("version");
+                string versionFormat = resmgr.GetString("version");
                 string assemblyVersion = string.Empty;
                 Assembly assembly = Assembly.GetExecutingAssembly();
                 AssemblyInformationalVersionAttribute informationalVersion = assembly.GetCustomAttributes(typeof(AssemblyInformationalVersionAttribute), false).SingleOrDefault() as AssemblyInformationalVersionAttribute;
@@ -44,7 +44,7 @@ namespace Jalrovik.CounterTool.Controller
                 {
                     assemblyVersion = string.Format("{0} {1}", assemblyVersion, ConfigurationManager.AppSettings[SubversionAppSettingsKey]);
                 }
-                AssemblyInformationalVersion = String.Format(version, assemblyVersion);
+                AssemblyInformationalVersion = String.Format(versionFormat, assemblyVersion);
             }
             catch
             {

@@ -33,8 +33,8 @@ namespace Jalrovik.Device.Controller.DeviceController
             {
                 return string.Empty;
             }
-            int brand = driverName.IndexOf(Brand, StringComparison.OrdinalIgnoreCase);
-            return brand < 0 ? driverName : driverName.Remove(brand, Brand.Length);
+            int brandIndex = driverName.IndexOf(Brand, StringComparison.OrdinalIgnoreCase);
+            return brandIndex < 0 ? driverName : driverName.Remove(brandIndex, Brand.Length);
         }
     }
 }
