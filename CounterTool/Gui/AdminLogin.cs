@@ -73,8 +73,7 @@ namespace Jalrovik.CounterTool.Gui
         {
             userTemp = new UserValue();
             userTemp.Hostname = textBox_HostName.Text;
-            string port = numericUD_port.Value.ToString();
-            userTemp.Port = port;
+            userTemp.Port = numericUD_port.Value.ToString();
             userTemp.UserDN = textBox_User_DN.Text;
             userTemp.Password = textBox_Password.Text;
             userTemp.Searchbase = textBox_SearchBase.Text;
@@ -213,7 +212,7 @@ namespace Jalrovik.CounterTool.Gui
         }
         private void numericUD_port_Leave(object sender, EventArgs e)
         {
-            if(string.IsNullOrEmpty(numericUD_port.Text.ToString().Trim()))
+            if(string.IsNullOrEmpty(numericUD_port.Text.Trim()))
             {
                 numericUD_port.Text = "1";
                 numericUD_port.Value = 1;

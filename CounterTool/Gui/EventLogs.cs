@@ -133,10 +133,10 @@ namespace Jalrovik.CounterTool.Gui
         return;
       }
 
-      using (EventLogs EventLogsForm = new EventLogs())
+      using (EventLogs eventLogsForm = new EventLogs())
       {
-        EventLogsForm.FormBorderStyle = FormBorderStyle.FixedDialog;
-        EventLogsForm.ShowDialog();
+        eventLogsForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+        eventLogsForm.ShowDialog();
       }
     }
 
@@ -173,10 +173,10 @@ namespace Jalrovik.CounterTool.Gui
     }
     private void viewLogDetailsToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      using (EventLogForm EventLogForm = new EventLogForm(GetSelectedEventLog(index)))
+      using (EventLogForm eventLogForm = new EventLogForm(GetSelectedEventLog(index)))
       {
-        EventLogForm.FormBorderStyle = FormBorderStyle.FixedDialog;
-        EventLogForm.ShowDialog();
+        eventLogForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+        eventLogForm.ShowDialog();
       }
     }
 

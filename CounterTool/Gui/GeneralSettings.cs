@@ -19,7 +19,7 @@ namespace Jalrovik.CounterTool.Gui
     public static ResourceManager resmgr;
 
     GeneralSettingsSchedulingValue generalSettingsValue = new GeneralSettingsSchedulingValue();
-    CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
+    CounterMonitorSettingsData loadedSettings = new CounterMonitorSettingsData();
 
     int[] valueList = new int[3];
     SettingsMainForm main;
@@ -113,9 +113,9 @@ namespace Jalrovik.CounterTool.Gui
 
     public void LoadValues()
     {
-      if (DataController.LoadData(ref this.classData, Core.FinalDefinition.APP_DATA + Core.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
+      if (DataController.LoadData(ref this.loadedSettings, Core.FinalDefinition.APP_DATA + Core.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
       {
-        this.generalSettingsValue = this.classData.GeneralSettingsSchedulingValue;
+        this.generalSettingsValue = this.loadedSettings.GeneralSettingsSchedulingValue;
       }
 
       if (this.generalSettingsValue != null)
@@ -126,16 +126,15 @@ namespace Jalrovik.CounterTool.Gui
         this.cmb_date.SelectedIndex = this.generalSettingsValue.Date - 1;
 
         DateTime currentDateTime = DateTime.Now; // CONVERT int to DateTime 
-        DateTime dateTime = new DateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, this.generalSettingsValue.Hour, this.generalSettingsValue.Minute, 0);
-        this.dateTimePicker_time.Value = dateTime;
+        this.dateTimePicker_time.Value = new DateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, this.generalSettingsValue.Hour, this.generalSettingsValue.Minute, 0);
       }
     }
 
     public void SetDefaultValues()
     {
-      this.cmb_fileFormat.SelectedIndex = 1;
-      this.cmb_day.SelectedIndex = 1;
-      this.cmb_sendingInterval.SelectedIndex = 0;
+      this.cmb_fileFormat.SelectedIndex = (int)FileFormat.CSV;
+      this.cmb_day.SelectedIndex = (int)DayOfWeek.Monday;
+      this.cmb_sendingInterval.SelectedIndex = (int)SendingInterval.DAILY;
       this.cmb_date.SelectedIndex = 0;
       generalSettingsValue.Hour = this.dateTimePicker_time.Value.Hour;
       generalSettingsValue.Minute = this.dateTimePicker_time.Value.Minute;
@@ -147,11 +146,11 @@ namespace Jalrovik.CounterTool.Gui
     {
       try
       {
-        using (EventLogs EventLogsForm = new EventLogs())
+        using (EventLogs eventLogsForm = new EventLogs())
         {
-          EventLogsForm.Owner = this.ParentForm;
-          EventLogsForm.FormBorderStyle = FormBorderStyle.FixedDialog;
-          EventLogsForm.ShowDialog();
+          eventLogsForm.Owner = this.ParentForm;
+          eventLogsForm.FormBorderStyle = FormBorderStyle.FixedDialog;
+          eventLogsForm.ShowDialog();
         }
       }
       catch (Exception ex)
@@ -182,15 +181,15 @@ namespace Jalrovik.CounterTool.Gui
 
       switch (this.cmb_sendingInterval.SelectedIndex)
       {
-        case 0:
+        case (int)SendingInterval.DAILY:
           EnableDisableSendSettings(true, false, false);
           break;
 
-        case 1:
+        case (int)SendingInterval.WEEKLY:
           EnableDisableSendSettings(true, true, false);
           break;
 
-        case 2:
+        case (int)SendingInterval.MONTHLY:
           EnableDisableSendSettings(true, false, true);
           break;
       }

@@ -20,11 +20,11 @@ namespace Jalrovik.CounterTool.Gui
         public static ResourceManager resmgr;
 
         private ServerSettingsData serverSettingsData = new ServerSettingsData();
-        private CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
+        private CounterMonitorSettingsData loadedSettings = new CounterMonitorSettingsData();
         private string folderPath = "";
         public bool isConnected;
         public bool testedConnection = false;
-        private SendFileController sfc = new SendFileController();
+        private SendFileController sendFileController = new SendFileController();
         SettingsMainForm main;
 
         public PictureBox PictureBox_IP
@@ -125,9 +125,9 @@ namespace Jalrovik.CounterTool.Gui
 
         public void LoadValues()
         {
-            if (DataController.LoadData<CounterMonitorSettingsData>(ref classData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME) == true)
+            if (DataController.LoadData<CounterMonitorSettingsData>(ref loadedSettings, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME) == true)
             {
-                serverSettingsData = classData.ServerSettings;
+                serverSettingsData = loadedSettings.ServerSettings;
             }
 
             if (serverSettingsData != null)
@@ -141,13 +141,13 @@ namespace Jalrovik.CounterTool.Gui
 
         private void GetAllControl(Control c, List<Control> list)
         {
-            foreach (Control a in c.Controls)
+            foreach (Control child in c.Controls)
             {
-                list.Add(a);
+                list.Add(child);
 
-                if (a.GetType() == typeof(Panel))
+                if (child.GetType() == typeof(Panel))
                 {
-                    GetAllControl(a, list);
+                    GetAllControl(child, list);
                 }
             }
         }
@@ -204,7 +204,7 @@ namespace Jalrovik.CounterTool.Gui
         {
             string path = "\\\\" + txt_IP_Servername.Text + "\\" + txt_folderPath.Text;
 
-            isConnected = sfc.TestConnection(path, txt_username.Text.Trim(), txt_password.Text);
+            isConnected = sendFileController.TestConnection(path, txt_username.Text.Trim(), txt_password.Text);
         }
 
         private bool ValidateInputs()
@@ -263,18 +263,18 @@ namespace Jalrovik.CounterTool.Gui
                 {
                     folderDialog.GetType().GetField("rootFolder", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(folderDialog, 18);
 
-                    string str = "";
+                    string serverFolder = "";
 
                     if (folderDialog.ShowDialog() == DialogResult.OK)
                     {
                         folderPath = folderDialog.SelectedPath;
-                        str = string.Join("\\", folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
+                        serverFolder = string.Join("\\", folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries).Skip(1));
                         isDone = true; 
                     }
 
                     if (isDone == true)
                     {
-                        if (string.IsNullOrEmpty(str))
+                        if (string.IsNullOrEmpty(serverFolder))
                         {
                             if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
                             {
@@ -286,7 +286,7 @@ namespace Jalrovik.CounterTool.Gui
                             }
                         }
 
-                        txt_folderPath.Text = str;
+                        txt_folderPath.Text = serverFolder;
                         txt_IP_Servername.Text = folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault();
                     }
                 }
@@ -299,13 +299,13 @@ namespace Jalrovik.CounterTool.Gui
         public string GetFolder(string path)
         {
             string[] pathParts = path.Split(Path.DirectorySeparatorChar);
-            int num = 0;
-            foreach (string text in pathParts)
+            int position = 0;
+            foreach (string part in pathParts)
             {
-                num++;
-                if (num == pathParts.Length)
+                position++;
+                if (position == pathParts.Length)
                 {
-                    return text;
+                    return part;
                 }
             }
 

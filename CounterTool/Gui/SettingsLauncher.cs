@@ -16,7 +16,7 @@ namespace Jalrovik.CounterTool.Gui
     public partial class SettingsLauncher : Form
     {
         private bool settingExist;
-        CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
+        CounterMonitorSettingsData loadedSettings = new CounterMonitorSettingsData();
         public static ResourceManager resmgr;
         private string fileName;
 
@@ -94,12 +94,12 @@ namespace Jalrovik.CounterTool.Gui
                     try
                     {
                         string path= Path.GetDirectoryName(inpt_browse_file.Text);
-                        if (DataController.LoadData<CounterMonitorSettingsData>(ref classData, inpt_browse_file.Text))
+                        if (DataController.LoadData<CounterMonitorSettingsData>(ref loadedSettings, inpt_browse_file.Text))
                         {
                             
                             
                             string filepath = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
-                            DataController.SaveData(classData, filepath, true);
+                            DataController.SaveData(loadedSettings, filepath, true);
                             if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
                             {
                                 MessageBox.Show(resmgr.GetString("successful_settings_configuration"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);

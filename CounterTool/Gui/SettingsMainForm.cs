@@ -9,14 +9,13 @@ using System.Globalization;
 using System.IO;
 using System.Resources;
 using System.Windows.Forms;
-using app = Jalrovik.CounterFileSending.ValueObjects.CounterMonitorSettingsData;
 
 namespace Jalrovik.CounterTool.Gui
 {
     public partial class SettingsMainForm : Form
     {
         #region AttributesObjects
-        CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
+        CounterMonitorSettingsData loadedSettings = new CounterMonitorSettingsData();
 
         private GeneralSettings generalSettings;
 
@@ -68,7 +67,7 @@ namespace Jalrovik.CounterTool.Gui
 
         /**
          * \fn public SettingsMainForm()
-         * \host the constructeur of the settings windows.
+         * \brief the constructeur of the settings windows.
          */
         public SettingsMainForm()
         {
@@ -160,9 +159,9 @@ namespace Jalrovik.CounterTool.Gui
                 userGeneralSettings = new UserGeneralSettings(this);
                 userGeneralSettings.Dock = DockStyle.Fill;
 
-                TabPage tp1 = tabControl_settings.TabPages[0];
-                tp1.Text = resmgr.GetString("tabPage_General");
-                tp1.Controls.Add(userGeneralSettings);
+                TabPage generalTabPage = tabControl_settings.TabPages[0];
+                generalTabPage.Text = resmgr.GetString("tabPage_General");
+                generalTabPage.Controls.Add(userGeneralSettings);
             }
             else
             {
@@ -170,19 +169,19 @@ namespace Jalrovik.CounterTool.Gui
                 generalSettings = new GeneralSettings(this);
                 generalSettings.Dock = DockStyle.Fill;
 
-                TabPage tp1 = tabControl_settings.TabPages[0];
-                tp1.Text = resmgr.GetString("tabPage_General");
-                tp1.Controls.Add(generalSettings);
+                TabPage generalTabPage = tabControl_settings.TabPages[0];
+                generalTabPage.Text = resmgr.GetString("tabPage_General");
+                generalTabPage.Controls.Add(generalSettings);
 
                 serverSettings = new ServerSettings(this);
                 serverSettings.Dock = DockStyle.Fill;
 
-                TabPage tp2 = new TabPage("Server settings");
-                tp2.Text = resmgr.GetString("tabPage_Server_Settings");
+                TabPage serverTabPage = new TabPage("Server settings");
+                serverTabPage.Text = resmgr.GetString("tabPage_Server_Settings");
 
-                tp2.UseVisualStyleBackColor = true;
-                tp2.Controls.Add(serverSettings);
-                tabControl_settings.TabPages.Add(tp2);
+                serverTabPage.UseVisualStyleBackColor = true;
+                serverTabPage.Controls.Add(serverSettings);
+                tabControl_settings.TabPages.Add(serverTabPage);
 
             }
         }
@@ -240,7 +239,6 @@ namespace Jalrovik.CounterTool.Gui
                     if (serverSettingsChanged)
                     {
                         LogEvent logEvent = new LogEvent();
-                        logEvent.DateAndTime = DataController.GetDate();
                         logEvent.DateAndTime = DataController.GetDate();
                         logEvent.Type = LogEvent.EventType.EVENT;
                         logEvent.History = StringController.GetStringId("event_log_update_settings");
@@ -332,21 +330,19 @@ namespace Jalrovik.CounterTool.Gui
         {
             change = false;
 
-            if (DataController.LoadData(ref classData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
+            if (DataController.LoadData(ref loadedSettings, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
             {
-                GeneralSettingsSchedulingValue oldSettings = new GeneralSettingsSchedulingValue();
-
                 try
                 {
-                    oldGeneralSettings = classData.GeneralSettingsSchedulingValue;
-                    classData.GeneralSettingsSchedulingValue = userGeneralSettings.GeneralSettingsValue;
-                    newGeneralSettings = classData.GeneralSettingsSchedulingValue;
+                    oldGeneralSettings = loadedSettings.GeneralSettingsSchedulingValue;
+                    loadedSettings.GeneralSettingsSchedulingValue = userGeneralSettings.GeneralSettingsValue;
+                    newGeneralSettings = loadedSettings.GeneralSettingsSchedulingValue;
 
                     // Save values.
-                    if (!oldGeneralSettings.ToString().Equals(classData.GeneralSettingsSchedulingValue.ToString()))
+                    if (!oldGeneralSettings.ToString().Equals(loadedSettings.GeneralSettingsSchedulingValue.ToString()))
                     {
-                        string fileData = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
-                        DataController.SaveData(classData, fileData);
+                        string settingsFilePath = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
+                        DataController.SaveData(loadedSettings, settingsFilePath);
 
                         if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
                         {
@@ -408,10 +404,10 @@ namespace Jalrovik.CounterTool.Gui
                 else
                 {
                     // Save values.
-                    if (DataController.LoadData(ref classData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
+                    if (DataController.LoadData(ref loadedSettings, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
                     {
-                        oldGeneralSettings = classData.GeneralSettingsSchedulingValue;
-                        oldServerSettings = classData.ServerSettings;
+                        oldGeneralSettings = loadedSettings.GeneralSettingsSchedulingValue;
+                        oldServerSettings = loadedSettings.ServerSettings;
                     }
 
                     CounterMonitorSettingsData settingsData = new CounterMonitorSettingsData();
@@ -424,21 +420,21 @@ namespace Jalrovik.CounterTool.Gui
                     {
                         if (!oldGeneralSettings.ToString().Equals(settingsData.GeneralSettingsSchedulingValue.ToString()))
                         {
-                            string fileData = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
-                            DataController.SaveData(settingsData, fileData);
+                            string settingsFilePath = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
+                            DataController.SaveData(settingsData, settingsFilePath);
 
                             change = true;
                         }
                         else if (oldServerSettings == null || !oldServerSettings.ToString().Equals(settingsData.ServerSettings.ToString()))
                         {
-                            string fileData = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
-                            DataController.SaveData(settingsData, fileData);
+                            string settingsFilePath = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
+                            DataController.SaveData(settingsData, settingsFilePath);
                         }
                     }
                     else
                     {
-                        string fileData = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
-                        DataController.SaveData(settingsData, fileData);
+                        string settingsFilePath = CoreServices.Services.Configuration.FinalDefinition.APP_DATA + CoreServices.Services.Configuration.FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
+                        DataController.SaveData(settingsData, settingsFilePath);
 
                         change = true;
                     }
@@ -504,50 +500,50 @@ namespace Jalrovik.CounterTool.Gui
         {
             bool returnValue = true;
 
-            ServerSettings ss = tabControl_settings.TabPages[1].Controls[0] as ServerSettings;
+            ServerSettings serverSettingsPage = tabControl_settings.TabPages[1].Controls[0] as ServerSettings;
 
-            // Bootfont_ip.
-            if (String.IsNullOrEmpty(ss.TextBox_IP.Text.Trim()))
+            // IP address or server name.
+            if (String.IsNullOrEmpty(serverSettingsPage.TextBox_IP.Text.Trim()))
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_IP, true);
-                returnValue = false; // Return false if bootfont_ip empty
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_IP, true);
+                returnValue = false; // Return false if input is empty
             }
             else
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_IP, false);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_IP, false);
             }
 
             // Save Folder.
-            if (String.IsNullOrEmpty(ss.TextBox_Folder.Text.Trim()))
+            if (String.IsNullOrEmpty(serverSettingsPage.TextBox_Folder.Text.Trim()))
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_Folder, true);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_Folder, true);
                 returnValue = false; // Return false if input is empty
             }
             else
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_Folder, false);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_Folder, false);
             }
 
             // Username.
-            if (String.IsNullOrEmpty(ss.TextBox_Username.Text.Trim()))
+            if (String.IsNullOrEmpty(serverSettingsPage.TextBox_Username.Text.Trim()))
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_Username, true);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_Username, true);
                 returnValue = false; // Return false if input is empty
             }
             else
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_Username, false);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_Username, false);
             }
 
             // Password.
-            if (String.IsNullOrEmpty(ss.TextBox_Password.Text)) // do not trim password because it may have spaces on its other characters.
+            if (String.IsNullOrEmpty(serverSettingsPage.TextBox_Password.Text)) // do not trim password because it may have spaces on its other characters.
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_Password, true);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_Password, true);
                 returnValue = false; // Return false if input is empty
             }
             else
             {
-                ThreadHelperClass.DisplayPictureBox(this, ss.PictureBox_Password, false);
+                ThreadHelperClass.DisplayPictureBox(this, serverSettingsPage.PictureBox_Password, false);
             }
 
             return returnValue;
@@ -719,13 +715,13 @@ namespace Jalrovik.CounterTool.Gui
          */
         public void CompareSendSettings(GeneralSettingsSchedulingValue generalSettingsValue)
         {
-            if (DataController.LoadData(ref classData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
+            if (DataController.LoadData(ref loadedSettings, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
             {
                 if (isAdmin)
                 {
                     if (!string.IsNullOrEmpty(generalSettingsValue.ToString()))
                     {
-                        if (generalSettingsValue.ToString().Equals(classData.GeneralSettingsSchedulingValue.ToString()))
+                        if (generalSettingsValue.ToString().Equals(loadedSettings.GeneralSettingsSchedulingValue.ToString()))
                         {
                             if (!serverSettingsChanged)
                             {
@@ -745,7 +741,7 @@ namespace Jalrovik.CounterTool.Gui
                 else
                 {
                     // Check if have a changed value.
-                    if (generalSettingsValue.ToString().Equals(classData.GeneralSettingsSchedulingValue.ToString()))
+                    if (generalSettingsValue.ToString().Equals(loadedSettings.GeneralSettingsSchedulingValue.ToString()))
                     {
                         btn_ok.Enabled = false;
                         return;

@@ -20,7 +20,7 @@ namespace Jalrovik.CounterTool.Gui
         public static ResourceManager resmgr;
 
         private GeneralSettingsSchedulingValue generalSettingsValue = new GeneralSettingsSchedulingValue();
-        private CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
+        private CounterMonitorSettingsData loadedSettings = new CounterMonitorSettingsData();
         private bool loaded = false;
         private SettingsMainForm main;
         private static readonly ILog logger = LogManager.GetLogger("cntrMntr.log");
@@ -95,9 +95,9 @@ namespace Jalrovik.CounterTool.Gui
         }
         public void LoadValues()
         {
-            if (DataController.LoadData<CounterMonitorSettingsData>(ref classData, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
+            if (DataController.LoadData<CounterMonitorSettingsData>(ref loadedSettings, FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME))
             {
-                generalSettingsValue = classData.GeneralSettingsSchedulingValue;
+                generalSettingsValue = loadedSettings.GeneralSettingsSchedulingValue;
 
             }
             if (generalSettingsValue != null)
@@ -105,9 +105,8 @@ namespace Jalrovik.CounterTool.Gui
                 cmb_day.SelectedIndex = (int)generalSettingsValue.Day;
                 cmb_sendingInterval.SelectedIndex = (int)generalSettingsValue.SendingInterval;
                 cmb_date.SelectedIndex = generalSettingsValue.Date - 1;
-                DateTime dt = DateTime.Now;
-                DateTime newDateTimePickerValue = new DateTime(dt.Year, dt.Month, dt.Day, generalSettingsValue.Hour, generalSettingsValue.Minute, 0);
-                dateTimePicker_time.Value = newDateTimePickerValue;
+                DateTime currentDateTime = DateTime.Now;
+                dateTimePicker_time.Value = new DateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, generalSettingsValue.Hour, generalSettingsValue.Minute, 0);
             }
         }
         /// <summary>
@@ -125,9 +124,9 @@ namespace Jalrovik.CounterTool.Gui
             generalSettingsValue.SendingInterval = (SendingInterval)cmb_sendingInterval.SelectedIndex;
             switch (cmb_sendingInterval.SelectedIndex)
             {
-                case 0: EnableDisableSendSettings(true, false, false); break;
-                case 1: EnableDisableSendSettings(true, true, false); break;
-                case 2: EnableDisableSendSettings(true, false, true); break;
+                case (int)SendingInterval.DAILY: EnableDisableSendSettings(true, false, false); break;
+                case (int)SendingInterval.WEEKLY: EnableDisableSendSettings(true, true, false); break;
+                case (int)SendingInterval.MONTHLY: EnableDisableSendSettings(true, false, true); break;
                 default: break;
             }
             dateTimePicker_time_ValueChanged(sender, e);

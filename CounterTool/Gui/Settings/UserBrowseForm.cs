@@ -18,7 +18,7 @@ namespace Jalrovik.CounterTool.Gui.Settings
     {
         public static ResourceManager resmgr;
         string fileName;
-        private CounterMonitorSettingsData classData = new CounterMonitorSettingsData();
+        private CounterMonitorSettingsData loadedSettings = new CounterMonitorSettingsData();
         public UserBrowseForm()
         {
             InitializeComponent();
@@ -117,12 +117,12 @@ namespace Jalrovik.CounterTool.Gui.Settings
             {
                 try
                 {
-                    var extension = Path.GetDirectoryName(this.inpt_browse_file.Text);
-                    // Deserialize file and store data in "classData" Class Object.
-                    if (DataController.LoadData<CounterMonitorSettingsData>(ref classData, this.inpt_browse_file.Text))
+                    var directory = Path.GetDirectoryName(this.inpt_browse_file.Text);
+                    // Deserialize file and store data in "loadedSettings" Class Object.
+                    if (DataController.LoadData<CounterMonitorSettingsData>(ref loadedSettings, this.inpt_browse_file.Text))
                     {
                         string settingsXmlPath = FinalDefinition.APP_DATA + FinalDefinition.COUNTERMONITOR_SETTINGSDATA_FILENAME;
-                        DataController.SaveData(classData, settingsXmlPath, true);
+                        DataController.SaveData(loadedSettings, settingsXmlPath, true);
                         if (CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft)
                         {
                             MessageBox.Show(resmgr.GetString("successful_settings_configuration"), resmgr.GetString("counter_monitor"), MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign | MessageBoxOptions.RtlReading);
