@@ -83,9 +83,9 @@ namespace Jalrovik.CSharp.Common.Helpers
         {
             for (int i = 0; i < str1.Length; i++)
             {
-                int file1 = int.Parse(str1[i]);
-                int file2 = int.Parse(str2[i]);
-                int result = file1.CompareTo(file2);
+                int octet1 = int.Parse(str1[i]);
+                int octet2 = int.Parse(str2[i]);
+                int result = octet1.CompareTo(octet2);
                 if (this.direction == ListSortDirection.Ascending)
                 {
                     if (result != 0)
@@ -99,13 +99,11 @@ namespace Jalrovik.CSharp.Common.Helpers
                     {
                         if (result == 1)
                         {
-                            result = -1;
-                            return result;
+                            return -1;
                         }
                         else
                         {
-                            result = 1;
-                            return result;
+                            return 1;
                         }
                     }
                 }
@@ -119,27 +117,25 @@ namespace Jalrovik.CSharp.Common.Helpers
 
         public int StartSorting(string str1, string str2)
         {
-            int _result = str1.CompareTo(str2);
+            int result = str1.CompareTo(str2);
             if (this.direction == ListSortDirection.Ascending)
             {
-                if (_result != 0)
+                if (result != 0)
                 {
-                    return _result;
+                    return result;
                 }
             }
             else
             {
-                if (_result != 0)
+                if (result != 0)
                 {
-                    if (_result == 1)
+                    if (result == 1)
                     {
-                        _result = -1;
-                        return _result;
+                        return -1;
                     }
                     else
                     {
-                        _result = 1;
-                        return _result;
+                        return 1;
                     }
                 }
             }

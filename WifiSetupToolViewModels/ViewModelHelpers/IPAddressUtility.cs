@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Threading;
+using Jalrovik.CSharp.Common.Models;
 using Jalrovik.CSharp.Common.Services;
 using Jalrovik.CSharp.Common.ViewModels;
 
@@ -62,12 +63,12 @@ namespace WifiSetupToolViewModels.ViewModelHelpers
         public string GetIPAddressInString()
         {
             this.Log.Info("GetIPAddress() Method Called");
-            string IPAddress = "";
+            string hexIPAddress = "";
 
             mainVM.ClearDeviceResponse();
 
             // Create object to query Printer
-            mainVM.RunMailslotClientGetter("GET", "WIFI_IP", "1.3.6.1.4.1.1347.40.10.1.1.4.1");
+            mainVM.RunMailslotClientGetter("GET", "WIFI_IP", OID.DeviceIPAddress);
 
             if (!mainVM.ClientMailSlotIsAvailable)
             {
@@ -95,9 +96,9 @@ namespace WifiSetupToolViewModels.ViewModelHelpers
                     this.Log.Info("GetIPAddress() Method >> Get Response");
                     if (!mainVM.DeviceResponseValue[0].Trim().Equals(""))
                     {
-                        IPAddress = mainVM.DeviceResponseValue[0].Trim();
+                        hexIPAddress = mainVM.DeviceResponseValue[0].Trim();
                     }
-                    this.Log.Info("IP Address value extracted: " + IPAddress);
+                    this.Log.Info("IP Address value extracted: " + hexIPAddress);
                     mainVM.ClearDeviceResponse();
                 }
                 else
@@ -108,24 +109,24 @@ namespace WifiSetupToolViewModels.ViewModelHelpers
             }
 
             this.Log.Info("GetIPAddress() Method END");
-            return mainVM.ConvertFromHexToString(IPAddress);
+            return mainVM.ConvertFromHexToString(hexIPAddress);
         }
 
         /// <summary>
         /// Convert output to string and check if it is in IP Address format
         /// </summary>
-        /// <param name="IPAddress"></param>
+        /// <param name="hexIPAddress"></param>
         /// <returns></returns>
-        public bool IsIPAddressValidChecking(string IPAddress)
+        public bool IsIPAddressValidChecking(string hexIPAddress)
         {
-            IEnumerable<string> stringIPAddress = Split(IPAddress, 2);
+            IEnumerable<string> hexPairs = Split(hexIPAddress, 2);
             deviceIPAddress = string.Empty;
             ipList.Clear();
 
-            foreach (string letter in stringIPAddress)
+            foreach (string hexPair in hexPairs)
             {
-                deviceIPAddress += Convert.ToInt32(letter, 16) + ".";
-                ipList.Add(Convert.ToInt32(letter, 16));
+                deviceIPAddress += Convert.ToInt32(hexPair, 16) + ".";
+                ipList.Add(Convert.ToInt32(hexPair, 16));
             }
 
             // Remove extra "." at the end of string after hexString conversion

@@ -5,7 +5,7 @@ namespace Jalrovik.CSharp.Common.ViewModelHelpers
     public class InputValidators
     {
         
-        private static readonly Regex ASCIIChecker = new Regex(@"^[\x20-\x7Ey]*$");
+        private static readonly Regex ASCIIChecker = new Regex(@"^[\x20-\x7E]*$");
         private static readonly Regex HEXChecker = new Regex(@"^[A-Fa-f0-9]*$");
 
         private int format;

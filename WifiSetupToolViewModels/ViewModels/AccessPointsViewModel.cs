@@ -357,10 +357,10 @@ namespace Jalrovik.CSharp.Common.ViewModels
             mainVM.IsASetAccessPointsProcess = false;
             for (int i = 0; i < numberOfAccessPoints; i++)
             {
-                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", "1.3.6.1.4.1.1347.40.39.1.1.3.1." + (i + 1));
-                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", "1.3.6.1.4.1.1347.40.39.1.1.1.1." + (i + 1));
-                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", "1.3.6.1.4.1.1347.40.39.1.1.2.1." + (i + 1));
-                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", "1.3.6.1.4.1.1347.40.39.1.1.6.1." + (i + 1));
+                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", OID.AccessPointsBSSID + "." + (i + 1));
+                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", OID.AccessPointsSSID + "." + (i + 1));
+                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", OID.AccessPointsSecurity + "." + (i + 1));
+                mainVM.RunMailslotClientGetter("GET", "WIFI_LIST", OID.AccessPointsRSSI + "." + (i + 1));
 
                 mainVM.IsExtractionDone = false;
                 mainVM.IsAGetAccessPointsProcess = true;

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -33,7 +32,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         private Discoverer discoverer;
         private DeviceController deviceController;
         private Boolean changingScreen;
-        private int ctr = 0;
+        private int nextDeviceIndex = 0;
         private DispatcherTimer dispatcherTimer;
 
         private ListSortDirection sortDirection;
@@ -273,9 +272,9 @@ namespace Jalrovik.CSharp.Common.ViewModels
             // IF there is m-t-w data in the List, then show it in screen gradually
             try
             {
-                if (JalrovikDevices.Count > 0 && ctr < JalrovikDevices.Count)
+                if (JalrovikDevices.Count > 0 && nextDeviceIndex < JalrovikDevices.Count)
                 {
-                    allWifiDevices.Add(JalrovikDevices[ctr++]);
+                    allWifiDevices.Add(JalrovikDevices[nextDeviceIndex++]);
 
                     // Update Device List to Screen
                     UpdateDeviceList();
@@ -283,7 +282,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             }
             catch (ArgumentOutOfRangeException)
             {
-                ctr = ctr <= 0 ? 0 : ctr - 1;
+                nextDeviceIndex = nextDeviceIndex <= 0 ? 0 : nextDeviceIndex - 1;
             }
         }
 
@@ -326,7 +325,6 @@ namespace Jalrovik.CSharp.Common.ViewModels
         void sortList_OnExecuting(object parameter)
         {
             String column = (String)parameter;
-            IComparer cp = null;
 
             wifiDevicesSource.SortDescriptions.Clear();
             if (column == "IP")
@@ -334,8 +332,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Sort sortObject = new Sort(sortDirection);
 
                 sortObject.SetIsDevice();
-                cp = sortObject;
-                WifiDevicesSource.CustomSort = cp;
+                WifiDevicesSource.CustomSort = sortObject;
             }
             else
             {

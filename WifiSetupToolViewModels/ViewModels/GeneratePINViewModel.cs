@@ -55,13 +55,11 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         private void CheckWPSStatus(object o)
         {
-            mainVM.SetLoadingMessage(1);
+            mainVM.SetLoadingMessage(OID.PLEASE_WAIT);
             mainVM.ShowLoadingScreen();
-            Thread registerThread = new Thread(() =>
+            Thread checkStatusThread = new Thread(() =>
             {
-                bool isConnected;
-                isConnected = mainVM.CheckConnectionStatus();
-                if (isConnected)
+                if (mainVM.CheckConnectionStatus())
                 {
                     mainVM.HideLoadingScreen();
                     mainVM.ChangeViewModel(new SetupCompleteInformationViewModel(mainVM));
@@ -79,8 +77,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Dispatcher.Run();
             });
 
-            registerThread.SetApartmentState(ApartmentState.STA);
-            registerThread.Start();
+            checkStatusThread.SetApartmentState(ApartmentState.STA);
+            checkStatusThread.Start();
         }
 
 

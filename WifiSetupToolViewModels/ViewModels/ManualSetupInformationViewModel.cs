@@ -69,10 +69,10 @@ namespace Jalrovik.CSharp.Common.ViewModels
             }
             else
             {
-                mainVM.SetLoadingMessage(1);
+                mainVM.SetLoadingMessage(Models.OID.PLEASE_WAIT);
                 mainVM.ShowLoadingScreen();
-                System.Threading.Thread registerThread;
-                registerThread = new Thread(() =>
+                System.Threading.Thread setupThread;
+                setupThread = new Thread(() =>
                 {
 
                     bool IsModelNameSuccess = true;
@@ -107,8 +107,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
                     Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                     Dispatcher.Run();
                 });
-                registerThread.SetApartmentState(ApartmentState.STA);
-                registerThread.Start();
+                setupThread.SetApartmentState(ApartmentState.STA);
+                setupThread.Start();
             }
         }
 

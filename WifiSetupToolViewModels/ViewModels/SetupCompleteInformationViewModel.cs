@@ -285,11 +285,11 @@ namespace Jalrovik.CSharp.Common.ViewModels
             {
                 IntPtr hModPort;
                 var defaults = new PrinterDefaults { DesiredAccess = AddNewTCPIPPort.PrinterAccess.ServerAdmin };
-                var n = OpenPrinter(",XcvMonitor Standard TCP/IP Port", out hModPort, ref defaults);
-                Console.WriteLine("n: " + n);
-                if (n == 0)
+                var openResult = OpenPrinter(",XcvMonitor Standard TCP/IP Port", out hModPort, ref defaults);
+                Console.WriteLine("n: " + openResult);
+                if (openResult == 0)
                     return (int)(status = (uint)Marshal.GetLastWin32Error());
-                var p = new PortData
+                var portData = new PortData
                 {
                     dwVersion = 1,
                     dwProtocol = 1,
@@ -302,13 +302,13 @@ namespace Jalrovik.CSharp.Common.ViewModels
                     dwSNMPDevIndex = 1,
                     sztHostAddress = portName
                 };
-                var size = (uint)Marshal.SizeOf(p);
-                p.cbSize = size;
+                var size = (uint)Marshal.SizeOf(portData);
+                portData.cbSize = size;
                 var pData = Marshal.AllocHGlobal((int)size);
-                Marshal.StructureToPtr(p, pData, true);
+                Marshal.StructureToPtr(portData, pData, true);
                 try
                 {
-                    if (XcvDataW(hModPort, "AddPort", pData, size, out IntPtr pd, 0, out uint d, out status) == 0)
+                    if (XcvDataW(hModPort, "AddPort", pData, size, out IntPtr outputData, 0, out uint outputNeeded, out status) == 0)
                         status = (uint)Marshal.GetLastWin32Error();
                     Console.WriteLine("Result: " + status);
                 }
@@ -326,18 +326,15 @@ namespace Jalrovik.CSharp.Common.ViewModels
             }
 
         }
-        private bool IsSNMPWalkSuccess(string IPAddress)
+        private bool IsSNMPWalkSuccess(string ipAddress)
         {
-            string ip = "";
             string community = "public";
 
-            ip = IPAddress;
-
-            SimpleSnmp snmp = new SimpleSnmp(ip, community);
+            SimpleSnmp snmp = new SimpleSnmp(ipAddress, community);
 
             try
             {
-                var result = snmp.Get(SnmpVersion.Ver1, new[] { "1.3.6.1.4.1.1347.43.5.1.1.1.1", "1.3.6.1.4.1.1347.40.10.1.1.4.1" });
+                var result = snmp.Get(SnmpVersion.Ver1, new[] { OID.ModelName, OID.DeviceIPAddress });
                 if (result == null)
                 {
                     Log.Error("SNMP WALK FAILED");
@@ -494,19 +491,18 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
 
 
-            mainVM.SetLoadingMessage(1);
+            mainVM.SetLoadingMessage(OID.PLEASE_WAIT);
             mainVM.ShowLoadingScreen();
             InitializeValues();
-            string IPAddress = "";
+            string hexIPAddress = "";
 
             Thread thread = new Thread(() =>
             {
-                ipAddressUtility = null;
                 ipAddressUtility = new IPAddressUtility(mainVM);
-                IPAddress = ipAddressUtility.GetIPAddressInString();
+                hexIPAddress = ipAddressUtility.GetIPAddressInString();
 
-                Log.Debug("IPAddress String: " + IPAddress);
-                if (!string.IsNullOrEmpty(IPAddress) && IPAddress.Length == 8 && ipAddressUtility.IsIPAddressValidChecking(IPAddress))
+                Log.Debug("IPAddress String: " + hexIPAddress);
+                if (!string.IsNullOrEmpty(hexIPAddress) && hexIPAddress.Length == 8 && ipAddressUtility.IsIPAddressValidChecking(hexIPAddress))
                 {
                     deviceIPAddress = ipAddressUtility.DeviceIPAddress;
                 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
@@ -199,8 +198,6 @@ namespace Jalrovik.CSharp.Common.ViewModels
             }
         }
 
-        private IPRange ipRange;
-
         /// <summary>
         /// set and get selected range 
         /// </summary>
@@ -267,11 +264,9 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             if (ipRanges.Count < MAX_NETWORKS_COUNT)
             { //check if exceeds max no of range
-                bool inRange = IsValid();
-                if (inRange)
+                if (IsValid())
                 {
-                    ipRange = new IPRange(this.StartIPInput, this.EndIPInput);
-                    ipRanges.Add(ipRange);
+                    ipRanges.Add(new IPRange(this.StartIPInput, this.EndIPInput));
                     this.NextIsEnabled = true;
                 }
             }
@@ -299,21 +294,19 @@ namespace Jalrovik.CSharp.Common.ViewModels
         void sortList_OnExecuting(object parameter)
         {
             string column = (string)parameter;
-            IComparer sorter = null;
-            Sort s = null;
+            Sort sorter = null;
             ipRangesSource.SortDescriptions.Clear();
 
-            s = new Sort(sortDirection);
+            sorter = new Sort(sortDirection);
 
             if (column == "StartingIP")
             {
-                s.SetIsNetworkSegment(true);
+                sorter.SetIsNetworkSegment(true);
             }
             else
             {
-                s.SetIsNetworkSegment(false);
+                sorter.SetIsNetworkSegment(false);
             }
-            sorter = s;
 
             this.IPRangesSource.CustomSort = sorter;
             this.sortDirection = sortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
@@ -443,11 +436,11 @@ namespace Jalrovik.CSharp.Common.ViewModels
             {
                 if (byteStart[i] != byteEnd[i])
                 {
-                    int difference = byteStart.Length - (i + 1);
+                    int lowerByteCount = byteStart.Length - (i + 1);
                     // Calculate number of addresses in range.
-                    double power = (byteEnd[i] - byteStart[i]) * Math.Pow(256, difference);
+                    double addressCount = (byteEnd[i] - byteStart[i]) * Math.Pow(256, lowerByteCount);
                     // Calculate number of hours it would take.
-                    double hours = Math.Round(power / 5 / 3600);
+                    double hours = Math.Round(addressCount / 5 / 3600);
                     if (hours >= 1)
                     {
                         blnResult = true;

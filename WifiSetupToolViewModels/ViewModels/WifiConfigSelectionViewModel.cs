@@ -21,13 +21,13 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             Log = new LoggerService(typeof(WifiConfigSelectionViewModel));
             this.mainVM = mainVM;
-            this.SetToolOptionCommand = new RelayCommand(new Action<object>(this.ExecuteMethod), new Predicate<object>(this.CanExecuteMethod));
+            this.SetToolOptionCommand = new RelayCommand(this.SetToolOption, this.CanSetToolOption);
             ToolOption = Resources.WelcomeScreen_Option1;
         }
 
-        private bool CanExecuteMethod(object parameter) => parameter != null;
+        private bool CanSetToolOption(object parameter) => parameter != null;
 
-        private void ExecuteMethod(object parameter) => this.ToolOption = (string)parameter;
+        private void SetToolOption(object parameter) => this.ToolOption = (string)parameter;
 
         public WifiSetupToolMainWindowViewModel MainVM => this.mainVM;
 
@@ -132,7 +132,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 if(result == MessageBoxResult.Yes)
                 {
                     Boolean canProceedToNextPage = false;
-                    mainVM.SetLoadingMessage(1);
+                    mainVM.SetLoadingMessage(OID.PLEASE_WAIT);
                     mainVM.ShowLoadingScreen();
                     Thread thread = new Thread(() =>
                     {
@@ -151,8 +151,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                         }
                         if(canProceedToNextPage)
                         {
-                            var generatePINSuccess = mainVM.GeneratePINSuccessful();
-                            if (generatePINSuccess)
+                            if (mainVM.GeneratePINSuccessful())
                             {
                                 mainVM.ChangeViewModel(new GeneratePINViewModel(mainVM));     
                             }

@@ -373,7 +373,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         /// </summary>
         private void RunMailslotServer()
         {
-            Console.WriteLine(string.Format("[Info] Running WST mailslot server"));
+            Console.WriteLine("[Info] Running WST mailslot server");
             Log.Info("Running WST mailslot server");
 
             using (MailslotServer server = new MailslotServer(WST_MAILSLOT))
@@ -381,30 +381,29 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 // WST Mailslot is running ==> while true
                 while (isWSTMailSlotRunning)
                 {
-                    string retval = server.GetNextMessage();
+                    string message = server.GetNextMessage();
 
-                    if (retval != null)
+                    if (message != null)
                     {
-                        Log.Info("MAILSLOT SERVER MESSAGE: " + retval);
-                        IsOneTimeResponseProcess = HasOneTimeResponse(retval);
+                        Log.Info("MAILSLOT SERVER MESSAGE: " + message);
+                        IsOneTimeResponseProcess = HasOneTimeResponse(message);
 
                         if (IsOneTimeResponseProcess)
                         {
-                            clientToolMailSlotResponseStr = retval;
+                            clientToolMailSlotResponseStr = message;
                         }
                         else
                         {
-                            if (!IsGarbageOIDS(retval))
+                            if (!IsGarbageOIDS(message))
                             {
                                 lock (ClientToolMailSlotResponse)
                                 {
-                                    ClientToolMailSlotResponse.Add(retval);
+                                    ClientToolMailSlotResponse.Add(message);
                                 }
                             }
                         }
 
-                        Console.WriteLine("[Message] {0}", retval);
-                        retval = "";
+                        Console.WriteLine("[Message] {0}", message);
                     }
 
                     Thread.Sleep(10);
@@ -420,15 +419,15 @@ namespace Jalrovik.CSharp.Common.ViewModels
         /// </summary>
         /// <param name="command">GET</param>
         /// <param name="label"></param>
-        /// <param name="value"></param>
-        public void RunMailslotClientGetter(string command, string label, string value)
+        /// <param name="oid"></param>
+        public void RunMailslotClientGetter(string command, string label, string oid)
         {
             isAGetterProcess = true;
             ClientMailSlotIsAvailable = true;
 
             try
             {
-                client.SendMessage(string.Format("{0}:{1}:{2}", command, label, value));
+                client.SendMessage(string.Format("{0}:{1}:{2}", command, label, oid));
             }
             catch (Win32Exception ex)
             {
@@ -439,8 +438,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 Log.Error("StackTrace: " + ex.StackTrace);
                 Log.Error("Source: " + ex.Source); 
 
-                Exception ex2 = ex.GetBaseException();
-                Log.Error("BaseException Message: " + ex2.Message); 
+                Log.Error("BaseException Message: " + ex.GetBaseException().Message); 
 
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -508,8 +506,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             while (!isExtractionDone && ClientMailSlotIsAvailable)
             {
-                if ((IsASetAccessPointsProcess && (ClientToolMailSlotResponse.Count >= 6)) ||
-                    (IsAGetAccessPointsProcess && (ClientToolMailSlotResponse.Count >= 4)) ||
+                if ((IsASetAccessPointsProcess && (ClientToolMailSlotResponse.Count >= OID.SET_ACCESS_POINT)) ||
+                    (IsAGetAccessPointsProcess && (ClientToolMailSlotResponse.Count >= OID.GET_ACCESS_POINTS)) ||
                     (isOneTimeResponseProcess && !string.IsNullOrEmpty(clientToolMailSlotResponseStr)))
                 {
                     ParseDeviceResponse();
@@ -517,7 +515,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 else
                 {
                     deviceResponseStrikes++;
-                    if (deviceResponseStrikes > 6000)
+                    if (deviceResponseStrikes > OID.DEVICE_STRIKES)
                     {
                         isExtractionDone = true;
 
@@ -600,7 +598,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         public bool GeneratePINSuccessful()
         {
             Log.Info("GeneratePINSuccessful() Method Called");
-            RunMailslotClientGetter("GET", "GEN_PIN", "1.3.6.1.4.1.1347.40.41.1.1.2.1");
+            RunMailslotClientGetter("GET", "GEN_PIN", OID.WPSPin);
 
             if (!ClientMailSlotIsAvailable)
             {
@@ -647,7 +645,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         public bool GetModelNameThroughPJL()
         {
             Log.Info("GetModelNameThroughPJL() Method Called");
-            RunMailslotClientGetter("GET", "MODEL_NAME", "1.3.6.1.4.1.1347.43.5.1.1.1.1");
+            RunMailslotClientGetter("GET", "MODEL_NAME", OID.ModelName);
 
             if (!ClientMailSlotIsAvailable)
             {
@@ -704,7 +702,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
                 ClearClientToolMailSlotResponse();
 
                 // 1.3.6.1.4.1.1347.40.39.1.1.10.1.1(total number of access points)
-                RunMailslotClientGetter("GET", "WIFI_LIST", "1.3.6.1.4.1.1347.40.39.1.1.10.1.1");
+                RunMailslotClientGetter("GET", "WIFI_LIST", OID.AccessPointsTotal);
 
                 if (!ClientMailSlotIsAvailable)
                 {
@@ -771,7 +769,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             bool returnValue = false;
             IsExtractionDone = false;
 
-            RunMailslotClientSetter("SET", "WIFI_SET_AP", "1.3.6.1.4.1.1347.40.40.1.1.10.1", "1", false);
+            RunMailslotClientSetter("SET", "WIFI_SET_AP", OID.CompleteAPSetConfiguration, "1", false);
             if (!ClientMailSlotIsAvailable)
             {
                 Log.Info("IsSetAPSuccessful() Method >> Cannot proceed - Mail Slot Error");
@@ -830,11 +828,11 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             clientToolMailSlotResponseStr = "";
 
-            while (waitConnectSec < 10)
+            while (waitConnectSec < OID.CONNECTION_TRIES)
             {
                 ClearClientToolMailSlotResponse();
 
-                RunMailslotClientGetter("GET", "WIFI_GET_AP", "1.3.6.1.4.1.1347.40.40.1.1.10.1");
+                RunMailslotClientGetter("GET", "WIFI_GET_AP", OID.CompleteAPSetConfiguration);
                 if (!ClientMailSlotIsAvailable)
                 {
                     Log.Info("IsAPConnectionSuccessful() Method >> Cannot proceed - Mail Slot Error");
@@ -916,7 +914,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             bool returnValue = false;
             IsExtractionDone = false;
 
-            RunMailslotClientSetter("SET", "WIFI_SET_AP", "1.3.6.1.4.1.1347.40.39.1.1.10.1.1", "1", false);
+            RunMailslotClientSetter("SET", "WIFI_SET_AP", OID.AccessPointsTotal, "1", false);
             if (!ClientMailSlotIsAvailable)
             {
                 Log.Info("IsSetAPTotal() Method >> Cannot proceed - Mail Slot Error");
@@ -968,11 +966,11 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             clientToolMailSlotResponseStr = "";
 
-            while (waitConnectSec < 10)
+            while (waitConnectSec < OID.CONNECTION_TRIES)
             {
                 ClearClientToolMailSlotResponse();
 
-                RunMailslotClientGetter("GET", "WIFI_IS_CONNECTED", "1.3.6.1.4.1.1347.40.42.1.1.3.1");
+                RunMailslotClientGetter("GET", "WIFI_IS_CONNECTED", OID.CheckAPSetConfigurationStatus);
                 if (!ClientMailSlotIsAvailable)
                 {
                     Log.Info("CheckConnectionStatus() Method >> Cannot proceed - Mail Slot Error");
@@ -1053,7 +1051,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
             Log.Info("IsWifiON() Method Called");
 
             ClearDeviceResponse();
-            RunMailslotClientGetter("GET", "WIFI_IS_ON", "1.3.6.1.4.1.1347.40.42.1.1.1.1");
+            RunMailslotClientGetter("GET", "WIFI_IS_ON", OID.IsWiFiOn);
             if (!ClientMailSlotIsAvailable)
             {
                 Log.Info("IsWifiON() Method >> Cannot proceed - Mail Slot Error");
@@ -1101,7 +1099,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
             bool returnValue = false;
 
-            RunMailslotClientSetter("SET", "WIFI_IS_ON", "1.3.6.1.4.1.1347.40.42.1.1.1.1", "3", false);
+            RunMailslotClientSetter("SET", "WIFI_IS_ON", OID.TurnOnWiFi, "3", false);
             if (!ClientMailSlotIsAvailable)
             {
                 Log.Info("TurnONWifi() Method Called");
@@ -1271,7 +1269,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         **/
         private string RetrieveValue(string strSource, string strStart, string strEnd)
         {
-            strSource.ToString().TrimEnd('\r', '\n');
+            strSource.TrimEnd('\r', '\n');
 
             if (strSource.Contains(strStart) && strSource.Contains(strEnd))
             {
@@ -1287,13 +1285,13 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         private bool HasOneTimeResponse(string respo)
         {
-            if (RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.40.41.1.1.2.1") ||
-                RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.40.42.1.1.1.1") ||
-                RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.40.39.1.1.10.1.1") ||
-                RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.40.40.1.1.10.1") ||
-                RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.40.42.1.1.3.1") ||
-                RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.40.10.1.1.4.1") ||
-                RetrieveValue(respo, "OBJ", "STATUS").Contains("1.3.6.1.4.1.1347.43.5.1.1.1.1"))
+            if (RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.WPSPin) ||
+                RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.IsWiFiOn) ||
+                RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.AccessPointsTotal) ||
+                RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.CompleteAPSetConfiguration) ||
+                RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.CheckAPSetConfigurationStatus) ||
+                RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.DeviceIPAddress) ||
+                RetrieveValue(respo, "OBJ", "STATUS").Contains(OID.ModelName))
             {
                 IsOneTimeResponseProcess = true;
             }
@@ -1335,8 +1333,7 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             if (!String.IsNullOrEmpty(str))
             {
-                string status = str.Substring(str.IndexOf("STATUS=") + "STATUS=".Length);
-                return status;
+                return str.Substring(str.IndexOf("STATUS=") + "STATUS=".Length);
             }
 
             return "";
@@ -1362,8 +1359,8 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             string printerName = ApplicationData.DeviceName;
 
-            int printerIndex = printerName.IndexOf("GX");
-            printerName = printerName.Remove(printerIndex, printerName.Length - printerIndex).Trim();
+            int gxIndex = printerName.IndexOf("GX");
+            printerName = printerName.Remove(gxIndex, printerName.Length - gxIndex).Trim();
             printerName = printerName.Replace("Jalrovik", " ").Trim();
 
             return printerName;
@@ -1373,13 +1370,13 @@ namespace Jalrovik.CSharp.Common.ViewModels
         {
             switch (mode)
             {
-                case 0:
+                case OID.SEARCHING:
                     LoadingMessage = HelperClasses.Properties.Resources.LoadingMessage_Searching;
                     break;
-                case 1:
+                case OID.PLEASE_WAIT:
                     LoadingMessage = HelperClasses.Properties.Resources.LoadingMessage_PleaseWait;
                     break;
-                case 2:
+                case OID.CONNECTING:
                 default:
                     LoadingMessage = HelperClasses.Properties.Resources.LoadingMessage;
                     break;
@@ -1388,12 +1385,12 @@ namespace Jalrovik.CSharp.Common.ViewModels
 
         private bool IsGarbageOIDS(string msg)
         {
-            if (msg.Contains("1.42.5.1.1.16.1") ||
-                msg.Contains("2.5.1.1.10.1") ||
-                msg.Contains("1.43.5.1.1.34.1") ||
-                msg.Contains("1.43.5.1.1.35.1") ||
-                msg.Contains("2.10.2.1.4.1.1") ||
-                msg.Contains("2.7.1.1.3.1.1")
+            if (msg.Contains(OID.UN_CT_OID_1) ||
+                msg.Contains(OID.UN_CT_OID_2) ||
+                msg.Contains(OID.UN_CT_OID_3) ||
+                msg.Contains(OID.UN_CT_OID_4) ||
+                msg.Contains(OID.UN_CT_OID_5) ||
+                msg.Contains(OID.UN_CT_OID_6)
                 )
             {
                 return true;
