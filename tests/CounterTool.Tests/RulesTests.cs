@@ -13,7 +13,7 @@ using Xunit;
 namespace CounterTool.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: schedule times, data files, device kinds, USB failures.
+    /// The rules the Counter Monitor rests on: schedule times, data files, device kinds, USB failures.
     /// </summary>
     public class RulesTests
     {

@@ -18,9 +18,9 @@ using Xunit;
 namespace CounterTool.Tests
 {
     /// <summary>
-    /// One test per job of the Counter Monitor, each from the program's own screens, against the printer and LDAP stand-ins.
+    /// What the Counter Monitor does, each from the program's own screens, against the printer and LDAP stand-ins.
     /// </summary>
-    public class CounterMonitorJobTests : AppDataTest
+    public class CounterMonitorTests : AppDataTest
     {
         private static string[] Rows(CounterMainForm form)
         {
