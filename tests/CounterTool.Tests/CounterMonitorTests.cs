@@ -250,18 +250,23 @@ namespace CounterTool.Tests
         {
             string config = Path.GetTempFileName();
             DataController.SaveData(NewSettings(FileFormat.XML, SendingInterval.WEEKLY), config, false);
+            bool settingsShown = false;
             List<string> messages = Ui.Run(() =>
             {
                 using (UserBrowseForm browse = new UserBrowseForm())
                 {
-                    browse.Show();
-                    Ui.Find<TextBox>(browse, "inpt_browse_file").Text = config;
-                    Ui.Click(browse, "btn_ok");
+                    browse.Shown += (sender, e) =>
+                    {
+                        Ui.Find<TextBox>(browse, "inpt_browse_file").Text = config;
+                        Ui.Click(browse, "btn_ok");
+                    };
+                    browse.ShowDialog();
                 }
-            }, dialog => dialog is SettingsMainForm);
+            }, dialog => dialog is SettingsMainForm && (settingsShown = true));
             File.Delete(config);
 
             Assert.Equal(new[] { "The configuration file was imported." }, messages);
+            Assert.True(settingsShown);
             CounterMonitorSettingsData saved = null;
             Assert.True(DataController.LoadData(ref saved, SettingsPath));
             Assert.Equal(SendingInterval.WEEKLY, saved.GeneralSettingsSchedulingValue.SendingInterval);

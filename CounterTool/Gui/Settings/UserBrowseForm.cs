@@ -72,7 +72,6 @@ namespace Jalrovik.CounterTool.Gui.Settings
             if (f != null)
             {
                 f.Close();
-                f.Dispose();
                 f = null;
             }
         }
